@@ -15,7 +15,6 @@ using Stores;
 #else
 using UnityEngine.Purchasing;
 #endif
-using UnityEngine.Analytics;
 
 using Firebase.Analytics;
 using Firebase.Messaging;
@@ -2147,7 +2146,7 @@ public class GameManager : MonoBehaviour
 
     public void GetRewardForPurchasing(Products product)
     {
-        if(product == Products.id_small_pack)
+        if(product == Products.id_small_set)
         {
             GameData.Instance.NewPacket(TypeStickers.rowIds.Id_Common, 4, false);
             GameData.Instance.NewPacket(TypeStickers.rowIds.Id_Uncommon, 1, false);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Parse;
-using System.Threading.TasksParse;
+using System.Threading.Tasks;
 using System.Collections;
 using System.IO;
 
@@ -167,7 +167,7 @@ namespace Zalmera{
 
 		private void CallbackLocalComputation()
 		{
-			// This runs on the main thread through EventProcessor after both queries have filled
+			// This runs on the main thread through EventsManager after both queries have filled
 			// allGamesList and boughtGamesList.
 			_gamesList = RetrieveGamesList (allGamesList, boughtGamesList);
 			if (OnCompleteAllRequests != null)
@@ -276,7 +276,7 @@ namespace Zalmera{
 				};
 
 				// The Parse continuation runs off the main thread. The next request is therefore
-				// queued back onto the main thread through EventProcessor.
+				// queued back onto the main thread through EventsManager.
 				user.SaveAsync().ContinueWith((te) =>
 					{
 						if (te.IsFaulted || te.IsCanceled)
@@ -289,7 +289,7 @@ namespace Zalmera{
 						{
 							print("### PARSE MANAGER: Registering user was successfully complete!");
 
-							EventProcessor.instance.QueueEvent(new Action(()=>GET_BoughtGames()));
+							EventsManager.instance.QueueEvent(new Action(()=>GET_BoughtGames()));
 						}
 					});
 			}
@@ -380,7 +380,7 @@ namespace Zalmera{
 
 							if(counterRequested <= 3)
 							{
-								EventProcessor.instance.QueueEvent(new Action(()=>GET_CrossMarketingItems()));
+								EventsManager.instance.QueueEvent(new Action(()=>GET_CrossMarketingItems()));
 							}
 							else
 							{
@@ -432,7 +432,7 @@ namespace Zalmera{
 
 							// The promotion list is built and listeners are notified on the main
 							// thread.
-							EventProcessor.instance.QueueEvent(new Action(()=>CallbackLocalComputation()));
+							EventsManager.instance.QueueEvent(new Action(()=>CallbackLocalComputation()));
 
 							print("### PARSE MANAGER: All requested are completed.");
 						}

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
-using ProgressBar;
 
 namespace Zalmera
 {
@@ -118,7 +117,7 @@ namespace Zalmera
 			
 			// Queued rather than started here. The request reads downloadURL and localRequest as
 			// set above.
-			EventProcessor.instance.QueueEvent(Request);
+			EventsManager.instance.QueueEvent(Request);
 		}
 		
 		public void Reset()

@@ -106,7 +106,7 @@ public class UIIconCrossPromo : UIClickable
 			DataRef.SetData(cm, uniqueID);
 			DataRef.SaveData(uniqueID);
 		}
-		EventProcessor.instance.QueueEvent(Request);
+		EventsManager.instance.QueueEvent(Request);
 	}
 	public void Reset()
 	{
