@@ -81,7 +81,7 @@ public class SoundManager : MonoBehaviour {
         }
     }
 
-    public void PlayAudioSource(AudioSource source, float volume)
+    public void PlayAudioSource(AudioSource source, float volume = 1f)
     {
         try
         {

@@ -310,7 +310,7 @@ public class StickerContainer : MonoBehaviour
     /// <summary>
     /// Pulses to impulsScale in 0.1 s, then to end over timeScale; start is not used.
     /// </summary>
-    public void InitScale(float start, float end, float timeScale, float waitTime)
+    public void InitScale(float start, float end, float timeScale, float waitTime = 0f)
     {
         StartCoroutine(CoroutineInitScale(start, impulsScale, 0.1f, waitTime));
         StartCoroutine(CoroutineInitScale(impulsScale, end, timeScale));

@@ -190,7 +190,7 @@ namespace Zalmera
                 UIScreenCrossPromoBottomContent argumentCrosspromoBottomContent = parent.GetComponent<UIScreenCrossPromoBottomContent>();
                 if (argumentCrosspromoBottomContent != null)
                 {
-                    if (argumentCrosspromoBottomContent.type == UIScreenCrossPromoBottomContent.Type.MT)
+                    if (argumentCrosspromoBottomContent.type == UIScreenCrossPromoBottomContent.GameType.MY_TOWN)
                     {
                         tabName = "mt_";
                     }

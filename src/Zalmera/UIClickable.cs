@@ -13,7 +13,7 @@ namespace Zalmera
 	{
 		public enum Type
 		{
-			BigBanner,
+			BigBannerInMenu,
 			Icon,
 			Button,
 			SmallBanner,

@@ -75,6 +75,10 @@ namespace UnityEngine
         {
         }
 
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
+        {
+        }
+
         // PNG, 8-bit RGBA, rows from the top as the format wants (Unity's rows start at the bottom).
         public byte[] EncodeToPNG()
         {

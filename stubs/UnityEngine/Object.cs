@@ -211,7 +211,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Component cc = copy.AddComponentSilently(c.GetType());
+                Component cc = copy.components.FirstOrDefault(x => x.GetType() == c.GetType() && !map.ContainsValue(x)) ?? copy.AddComponentSilently(c.GetType());
                 map[c] = cc;
             }
             foreach (Transform child in source.transform.children.ToList())
@@ -354,8 +354,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
+        public readonly Type m_Type0;
+
         public RequireComponent(Type type)
         {
+            m_Type0 = type;
         }
     }
 
