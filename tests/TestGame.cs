@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +22,52 @@ public class TestGame : IDisposable
         Environment.SetEnvironmentVariable("PARSE_SERVER_DATA", Path.Combine(DataPath, "parse-server.json"));
         Environment.SetEnvironmentVariable("UNITY_PING_HOST", "127.0.0.1");
         Engine.Reset();
+        ResetStatics();
         Program.RegisterScenes();
+    }
+
+    /// <summary>
+    /// A new process as the device would start it: the game's singletons and flags, and the
+    /// stand-ins' state, are cleared.
+    /// </summary>
+    public static void ResetStatics()
+    {
+        Assembly game = typeof(GameManager).Assembly;
+        foreach (Type type in game.GetTypes().Where(t => !t.ContainsGenericParameters))
+        {
+            ResetStatics(type);
+            if (type.BaseType != null && type.BaseType.IsGenericType)
+            {
+                ResetStatics(type.BaseType);
+            }
+        }
+        Parse.ParseClient.ServerUnreachable = false;
+        UnityEngine.Purchasing.StandInStore.Reset();
+        Firebase.Messaging.FirebaseMessaging.StandInReset();
+        KidozSDK.Kidoz.StandInReset();
+        AppsFlyer.StandInReset();
+        LocalNotification.StandInReset();
+        AndroidJavaObject.StandInReset();
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+    }
+
+    private static void ResetStatics(Type type)
+    {
+        foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        {
+            if (f.IsLiteral || f.IsInitOnly || f.FieldType == typeof(string))
+            {
+                continue;
+            }
+            if (f.FieldType == typeof(bool))
+            {
+                f.SetValue(null, false);
+            }
+            else if (!f.FieldType.IsValueType)
+            {
+                f.SetValue(null, null);
+            }
+        }
     }
 
     /// <summary>
