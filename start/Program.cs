@@ -19,5 +19,6 @@ public static class Program
     public static void RegisterScenes()
     {
         Engine.RegisterScene("Loading", LoadingScene.Build);
+        Engine.RegisterScene("Game", GameScene.Build);
     }
 }

@@ -8,6 +8,8 @@ public class LoadingTests : TestGame
     [Fact]
     public void LoadingCyclesItsDotsEveryHalfSecondAndAsksForTheGame()
     {
+        Engine.Reset();
+        Engine.RegisterScene("Loading", LoadingScene.Build);
         Engine.LoadScene("Loading");
         Text text = Object.FindObjectOfType<Text>();
         List<string> seen = new List<string>();

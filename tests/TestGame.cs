@@ -81,6 +81,39 @@ public class TestGame : IDisposable
         }
     }
 
+    /// <summary>
+    /// Runs frames until the condition holds, giving the Parse stand-in's tasks real time too.
+    /// </summary>
+    public static void RunUntil(Func<bool> condition, float maxSeconds = 30f, float frame = 0.1f)
+    {
+        for (float t = 0f; t < maxSeconds && !condition(); t += frame)
+        {
+            Engine.Step(frame);
+            System.Threading.Thread.Sleep(2);
+        }
+        Assert.True(condition(), "condition not reached in " + maxSeconds + " s of game time");
+    }
+
+    /// <summary>
+    /// The Game scene as the start builds it, run until the loading screen is gone.
+    /// </summary>
+    public static GameManager StartGame()
+    {
+        Engine.LoadScene("Game");
+        RunUntil(() => GameManager.Instance.isAllInited && !GameManager.Instance.LoadingScreen.activeSelf);
+        return GameManager.Instance;
+    }
+
+    /// <summary>
+    /// The rows of a table of the Parse server stand-in's file.
+    /// </summary>
+    public static Newtonsoft.Json.Linq.JArray ServerRows(string table)
+    {
+        string path = Environment.GetEnvironmentVariable("PARSE_SERVER_DATA");
+        Newtonsoft.Json.Linq.JObject data = File.Exists(path) ? Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(path)) : new Newtonsoft.Json.Linq.JObject();
+        return (Newtonsoft.Json.Linq.JArray)data[table] ?? new Newtonsoft.Json.Linq.JArray();
+    }
+
     public void Dispose()
     {
         Engine.Reset();
