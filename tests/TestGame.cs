@@ -105,6 +105,22 @@ public class TestGame : IDisposable
     }
 
     /// <summary>
+    /// A player's click on the object's button, as the input module sends it.
+    /// </summary>
+    public static void Click(Component holder)
+    {
+        holder.GetComponent<UnityEngine.UI.Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+    }
+
+    /// <summary>
+    /// The scene's object of that name, active or not.
+    /// </summary>
+    public static GameObject Find(string name)
+    {
+        return Engine.All<Transform>().First(t => t.name == name).gameObject;
+    }
+
+    /// <summary>
     /// The rows of a table of the Parse server stand-in's file.
     /// </summary>
     public static Newtonsoft.Json.Linq.JArray ServerRows(string table)
