@@ -23,6 +23,8 @@ public class TestGame : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PING_HOST", "127.0.0.1");
         Engine.Reset();
         ResetStatics();
+        // Earlier tests' Parse and ping tasks must not starve this test's tasks on a small machine.
+        System.Threading.ThreadPool.SetMinThreads(16, 16);
         Program.RegisterScenes();
     }
 
