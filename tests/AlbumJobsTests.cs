@@ -102,4 +102,112 @@ public class AlbumJobsTests : TestGame
         OpenAndClose(gm, "CommonPackets");
         Assert.False(gm.RatePopupWdn.activeSelf);
     }
+
+    // The player drags the sticker and lets it go at the given place.
+    private static void Drag(StickerController sticker, Vector3 to)
+    {
+        UnityEngine.EventSystems.PointerEventData ped = new UnityEngine.EventSystems.PointerEventData(null);
+        sticker.OnBeginDrag(ped);
+        ped.position = new Vector2(to.x, to.y);
+        sticker.OnDrag(ped);
+        sticker.OnEndDrag(ped);
+        Run(1.5f);
+    }
+
+    [Fact]
+    public void GluingANewStickerLandsItOnItsPlace()
+    {
+        GameManager gm = StartWithFirstPacks();
+        OpenAndClose(gm, "CommonPackets");
+        Click(Find("AlbumButton").transform);
+        Run(1f);
+        StickerController sticker = gm.availableStickers.Values.First();
+        Stickers.rowIds id = sticker.ID;
+        StickerController place = gm.GetPlacementSticker(id);
+        Assert.True(place.IsTemplate);
+
+        gm.ChangeCurrentPageInPages(gm.ToolBar.GetNumberPage(gm.GetAlbumIdForSticker(id)) - 1);
+        Run(1.5f);
+        Drag(sticker, place.transform.position);
+
+        Assert.Equal("1/183 Stickers", gm.CountStickers.text);
+        Assert.Equal(1f / 183f, gm.ProgressStickers.fillAmount, 4);
+        Assert.False(place.IsTemplate);
+        Assert.False(GameData.Instance.StickersAvailable[id].IsStick);
+        Assert.False(sticker.gameObject.activeInHierarchy);
+        RunUntil(() => ServerRows("AvailableStickers")[0]["CountSticked"].ToObject<int>() == 1);
+    }
+
+    // A saved game: the given stickers glued, and one new sticker waiting to be glued.
+    private static void SavedGame(IEnumerable<Stickers.rowIds> glued, Stickers.rowIds toGlue)
+    {
+        foreach (Stickers.rowIds id in glued)
+        {
+            GameData.Instance.StickersAvailable[id] = new StickerData(id.ToString(), 0, false, false);
+        }
+        GameData.Instance.StickersAvailable[toGlue] = new StickerData(toGlue.ToString(), 1, true, true);
+        GameData.Instance.Save();
+    }
+
+    private static IEnumerable<Stickers.rowIds> AllStickers()
+    {
+        return System.Enum.GetValues(typeof(Stickers.rowIds)).Cast<Stickers.rowIds>().Where(id => id != Stickers.rowIds.Type);
+    }
+
+    [Fact]
+    public void TheLastStickerOfAPageGivesAnUncommonOrRarePack()
+    {
+        SavedGame(AllStickers().Where(id => id.ToString().StartsWith("Id_beach") && id != Stickers.rowIds.Id_beach8), Stickers.rowIds.Id_beach8);
+        GameManager gm = StartWithFirstPacks();
+        Click(Find("AlbumButton").transform);
+        Run(1f);
+        StickerController sticker = gm.availableStickers[Stickers.rowIds.Id_beach8];
+        StickerController place = gm.GetPlacementSticker(Stickers.rowIds.Id_beach8);
+        Vector3 start = sticker.transform.position;
+
+        Drag(sticker, place.transform.position + new Vector3(500f, 0f, 0f));
+        Assert.Equal(start, sticker.transform.position);
+        Assert.True(place.IsTemplate);
+        Assert.Equal("7/183 Stickers", gm.CountStickers.text);
+
+        Drag(sticker, place.transform.position);
+        Assert.Equal("8/183 Stickers", gm.CountStickers.text);
+        Assert.True(gm.CongratulationPopupWdn.gameObject.activeSelf);
+        Assert.True(Find("ContenForPage").activeSelf);
+        Assert.Equal(2, GameData.Instance.CountUncommonPackets + GameData.Instance.CountRarePackets);
+        Assert.False(gm.Crown.activeSelf);
+    }
+
+    [Fact]
+    public void GluingAllWithNoPacksLeftGivesTwoCommonPacks()
+    {
+        SavedGame(new Stickers.rowIds[0], Stickers.rowIds.Id_beauty1);
+        GameManager gm = StartWithFirstPacks();
+        GameData.Instance.CountCommonPackets = 0;
+        GameData.Instance.CountRarePackets = 0;
+        Click(Find("AlbumButton").transform);
+        Run(1f);
+
+        Drag(gm.availableStickers[Stickers.rowIds.Id_beauty1], gm.GetPlacementSticker(Stickers.rowIds.Id_beauty1).transform.position);
+        Assert.True(Find("ContenForSpentAll").activeSelf);
+        Assert.Equal(2, GameData.Instance.CountCommonPackets);
+        Click(Find("ExitButton").transform);
+        Run(1f);
+        Assert.Equal(2, Packs(gm, "CommonPackets").Count);
+    }
+
+    [Fact]
+    public void GluingTheLastStickerOfTheAlbumShowsTheCrown()
+    {
+        SavedGame(AllStickers().Where(id => id != Stickers.rowIds.Id_beach8), Stickers.rowIds.Id_beach8);
+        GameManager gm = StartWithFirstPacks();
+        Assert.False(gm.Crown.activeSelf);
+        Click(Find("AlbumButton").transform);
+        Run(1f);
+
+        Drag(gm.availableStickers[Stickers.rowIds.Id_beach8], gm.GetPlacementSticker(Stickers.rowIds.Id_beach8).transform.position);
+        Assert.Equal("183/183 Stickers", gm.CountStickers.text);
+        Assert.True(gm.Crown.activeSelf);
+        Assert.True(Find("ContenForFullAlbum").activeSelf);
+    }
 }
