@@ -85,6 +85,14 @@ public static class GameScene
         ScrollRect scroll = Get<ScrollRect>(albumView, "listScrollView");
         scroll.content = Node(scroll.transform, "Content").GetComponent<RectTransform>();
         gm.ContentPages = scroll.content;
+        // A finger on the pages: down and up tell the view a swipe starts and ends.
+        UnityEngine.EventSystems.EventTrigger swipe = scroll.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+        foreach (bool down in new[] { true, false })
+        {
+            UnityEngine.EventSystems.EventTrigger.Entry entry = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = down ? UnityEngine.EventSystems.EventTriggerType.PointerDown : UnityEngine.EventSystems.EventTriggerType.PointerUp };
+            entry.callback.AddPersistentListener(albumView, "set_ActiveMouse", down);
+            swipe.triggers.Add(entry);
+        }
         foreach (AlbumPages.rowIds pageId in System.Enum.GetValues(typeof(AlbumPages.rowIds)))
         {
             BuildPage(scroll.content, pageId);

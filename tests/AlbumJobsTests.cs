@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Google2u;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class AlbumJobsTests : TestGame
@@ -209,5 +210,82 @@ public class AlbumJobsTests : TestGame
         Assert.Equal("183/183 Stickers", gm.CountStickers.text);
         Assert.True(gm.Crown.activeSelf);
         Assert.True(Find("ContenForFullAlbum").activeSelf);
+    }
+
+    [Fact]
+    public void BrowsingTheAlbumTurnsPagesAndFlagsPagesToGlue()
+    {
+        SavedGame(new Stickers.rowIds[0], Stickers.rowIds.Id_hotel1);
+        GameManager gm = StartWithFirstPacks();
+        Click(Find("AlbumButton").transform);
+        Run(1f);
+        Text counter = SceneBuilder.Get<Text>(gm.ToolBar, "countPage");
+        PageController[] pages = gm.ContentPages.GetComponentsInChildren<PageController>(true);
+        ScrollRect scroll = SceneBuilder.Get<ScrollRect>(gm.AlbumPageScrollView, "listScrollView");
+
+        Click(SceneBuilder.Get<Button>(gm.AlbumPageScrollView, "buttonRight"));
+        Run(1.5f);
+        Assert.Equal("2/21", counter.text);
+        Click(SceneBuilder.Get<Button>(gm.AlbumPageScrollView, "buttonRight"));
+        Run(1.5f);
+        Click(SceneBuilder.Get<Button>(gm.AlbumPageScrollView, "buttonLeft"));
+        Run(1.5f);
+        Assert.Equal("2/21", counter.text);
+
+        UnityEngine.EventSystems.EventTrigger finger = scroll.GetComponent<UnityEngine.EventSystems.EventTrigger>();
+        finger.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        scroll.horizontalNormalizedPosition += 0.3f;
+        finger.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        Run(1.5f);
+        Assert.Equal("3/21", counter.text);
+        Assert.True(pages[2].gameObject.activeSelf);
+
+        GameObject toolbarContent = SceneBuilder.Get<Transform>(gm.ToolBar, "Content").gameObject;
+        Assert.False(toolbarContent.activeSelf);
+        Click(gm.ToolBar.transform.Find("ShowHideButton"));
+        Run(1f);
+        Assert.True(toolbarContent.activeSelf);
+        ToolBarButton hotel = gm.ToolBar.GetButtons()[12];
+        Assert.True(hotel.transform.Find("HaveStickers").gameObject.activeSelf);
+        Assert.True(SceneBuilder.Get<GameObject>(gm.ToolBar, "FlagNewStickers").activeSelf);
+        Assert.False(gm.ToolBar.GetButtons()[11].transform.Find("HaveStickers").gameObject.activeSelf);
+        Click(hotel);
+        Run(1.5f);
+        Assert.Equal("13/21", counter.text);
+        Assert.True(pages[12].gameObject.activeSelf);
+        Assert.False(pages[2].gameObject.activeSelf);
+        Assert.False(toolbarContent.activeSelf);
+    }
+
+    private static List<Stickers.rowIds> ShownInStickersTab(GameManager gm)
+    {
+        return gm.ContentStickersForStickersTab.GetComponentsInChildren<StickerContainer>().Select(c => c.Sticker.ID).OrderBy(id => id).ToList();
+    }
+
+    [Fact]
+    public void StickersTabFiltersAllToGlueAndForSale()
+    {
+        SavedGame(new[] { Stickers.rowIds.Id_beach3 }, Stickers.rowIds.Id_beach2);
+        GameData.Instance.StickersAvailable[Stickers.rowIds.Id_beach3].Count = 1;
+        GameData.Instance.StickersAvailable[Stickers.rowIds.Id_beach1] = new StickerData("Id_beach1", 5, false, false);
+        GameData.Instance.Save();
+        GameManager gm = StartWithFirstPacks();
+        StickersTabButtons tab = gm.stickersTabButtons;
+
+        Click(Find("StickersButton").transform);
+        Run(2f);
+        Assert.Equal(2, gm.GetCurrentMainPage());
+        Assert.Equal(new[] { Stickers.rowIds.Id_beach1, Stickers.rowIds.Id_beach2, Stickers.rowIds.Id_beach3 }, ShownInStickersTab(gm));
+        Click(SceneBuilder.Get<Button>(tab, "StickButton"));
+        Run(2f);
+        Assert.Equal(new[] { Stickers.rowIds.Id_beach2 }, ShownInStickersTab(gm));
+        Assert.True(tab.IsActiveStick);
+        Click(SceneBuilder.Get<Button>(tab, "SellButton"));
+        Run(2f);
+        Assert.Equal(new[] { Stickers.rowIds.Id_beach1 }, ShownInStickersTab(gm));
+        Click(SceneBuilder.Get<Button>(tab, "AllButton"));
+        Run(2f);
+        Assert.Equal(3, ShownInStickersTab(gm).Count);
+        Assert.True(tab.IsActiveAll);
     }
 }
