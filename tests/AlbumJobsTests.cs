@@ -288,4 +288,65 @@ public class AlbumJobsTests : TestGame
         Assert.Equal(3, ShownInStickersTab(gm).Count);
         Assert.True(tab.IsActiveAll);
     }
+
+    private static StickerController InStickersTab(GameManager gm, Stickers.rowIds id)
+    {
+        return gm.ContentStickersForStickersTab.GetComponentsInChildren<StickerContainer>().First(c => c.Sticker.ID == id).Sticker;
+    }
+
+    private static string InfoText(GameManager gm, string field)
+    {
+        return SceneBuilder.Get<Text>(gm.SticketInfoPopupWdn, field).text;
+    }
+
+    [Fact]
+    public void StickerInfoTellsAboutTheStickerAndTurnsToItsPage()
+    {
+        SavedGame(new Stickers.rowIds[0], Stickers.rowIds.Id_hotel1);
+        GameManager gm = StartWithFirstPacks();
+        Click(Find("StickersButton").transform);
+        Run(2f);
+
+        Click(InStickersTab(gm, Stickers.rowIds.Id_hotel1));
+        Run(1f);
+        StickersRow row = Stickers.Instance.GetRow(Stickers.rowIds.Id_hotel1);
+        Assert.True(gm.SticketInfoPopupWdn.gameObject.activeSelf);
+        Assert.Equal("#" + row._Number, InfoText(gm, "Number"));
+        Assert.Equal(row._Name, InfoText(gm, "NameSticker"));
+        Assert.Equal("Hotel", InfoText(gm, "NameCategorie"));
+        Assert.Equal("(0 glued, 1 left)", InfoText(gm, "OtherInfo"));
+        Assert.Equal(row._Type == GameManager.TYPE_COMMON, SceneBuilder.Get<GameObject>(gm.SticketInfoPopupWdn, "TypeCommon").activeSelf);
+
+        Click(SceneBuilder.Get<GameObject>(gm.SticketInfoPopupWdn, "ButtonStick").transform);
+        Run(2f);
+        Assert.False(gm.SticketInfoPopupWdn.gameObject.activeSelf);
+        Assert.Equal(1, gm.GetCurrentMainPage());
+        Assert.Equal("13/21", SceneBuilder.Get<Text>(gm.ToolBar, "countPage").text);
+        Assert.True(gm.ContentPages.GetComponentsInChildren<PageController>(true)[12].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void StickerInfoOfAGluedStickerClosesBackIntoItsPlace()
+    {
+        SavedGame(new[] { Stickers.rowIds.Id_beach6 }, Stickers.rowIds.Id_hotel1);
+        GameData.Instance.StickersAvailable[Stickers.rowIds.Id_beach6].Count = 2;
+        GameData.Instance.Save();
+        GameManager gm = StartWithFirstPacks();
+        Click(Find("StickersButton").transform);
+        Run(2f);
+        StickerController sticker = InStickersTab(gm, Stickers.rowIds.Id_beach6);
+        Transform container = sticker.transform.parent;
+
+        Click(sticker);
+        Run(1f);
+        Assert.Equal("(1 glued, 2 left)", InfoText(gm, "OtherInfo"));
+        Assert.True(SceneBuilder.Get<GameObject>(gm.SticketInfoPopupWdn, "TypeRare").activeSelf);
+        Assert.False(SceneBuilder.Get<GameObject>(gm.SticketInfoPopupWdn, "ButtonStick").activeSelf);
+        Assert.NotEqual(container, sticker.transform.parent);
+
+        Click(gm.SticketInfoPopupWdn.transform.Find("CloseButton"));
+        Run(1.5f);
+        Assert.False(gm.SticketInfoPopupWdn.gameObject.activeSelf);
+        Assert.Equal(container, sticker.transform.parent);
+    }
 }
