@@ -171,6 +171,11 @@ public static class GameScene
 
         StickerInfo info = Popup<StickerInfo>(canvas, "SticketInfoPopupWdn");
         gm.SticketInfoPopupWdn = info;
+        foreach (string button in new[] { "ButtonStick", "ButtonSendToFriend", "ButtonAscFriend", "ButtonSell" })
+        {
+            GameObject go = Get<GameObject>(info, button);
+            go.AddComponent<MoveObject>().Content = go.transform;
+        }
         Click(Get<GameObject>(info, "ButtonStick").transform, gm, "TranslateToAlbomPageForSticker");
         Click(Get<GameObject>(info, "ButtonSendToFriend").transform, info, "OnClickSend");
         Click(Get<GameObject>(info, "ButtonAscFriend").transform, info, "OnClickAsk");
