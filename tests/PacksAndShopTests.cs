@@ -4,11 +4,12 @@ using System.Linq;
 using Google2u;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// J7 selling duplicates, J8 the free-pack timer, J9 the rewarded video, J10 the interstitial.
+/// J7 selling duplicates, J8 the free-pack timer, J9 the rewarded video, J10 the interstitial, J11 the shop.
 /// </summary>
 public class PacksAndShopTests : TestGame
 {
@@ -17,6 +18,15 @@ public class PacksAndShopTests : TestGame
     {
         GameData.Instance.StickersAvailable[id] = new StickerData(id.ToString(), copies, false, false);
         GameData.Instance.Save();
+    }
+
+    // The Game scene, once the first synchronisation has stored the player's row and given the
+    // first packs (the loading screen does not wait for it).
+    private static GameManager StartPlayer()
+    {
+        GameManager gm = StartGame();
+        RunUntil(() => GameData.Instance.ParseStickersId != null);
+        return gm;
     }
 
     private static string Title(MessagePopup popup)
@@ -59,6 +69,14 @@ public class PacksAndShopTests : TestGame
         return i < 0 ? -1 : (int)row[i + 1];
     }
 
+    // Waits for the last synchronisation to reach the server row, so that no Parse work of this
+    // test is still running when the next test starts.
+    private static void RunUntilSynced()
+    {
+        RunUntil(() => ((JArray)ServerRows("AvailableStickers").Single()["Stickers"]).Count == 4 * GameData.Instance.StickersAvailable.Count
+            && GameData.Instance.StickersAvailable.All(s => ServerCount(s.Key) == s.Value.Count), 120f);
+    }
+
     private static List<MoveObject> Packs(GameManager gm, string list)
     {
         return SceneBuilder.Get<List<MoveObject>>(gm.HomeTabButtons, list).Where(p => p.gameObject.activeSelf).ToList();
@@ -95,8 +113,8 @@ public class PacksAndShopTests : TestGame
     {
         SavedSticker(Stickers.rowIds.Id_beach1, 6);
         SavedSticker(Stickers.rowIds.Id_beach6, 3);
-        GameManager gm = StartGame();
-        RunUntil(() => ServerCount(Stickers.rowIds.Id_beach1) == 6);
+        GameManager gm = StartPlayer();
+        Assert.Equal(6, ServerCount(Stickers.rowIds.Id_beach1));
         Click(Find("StickersButton").transform);
         Run(2f);
         Click(Find("SellButton").transform);
@@ -123,7 +141,7 @@ public class PacksAndShopTests : TestGame
         SavedSticker(Stickers.rowIds.Id_beach1, 4);
         SavedSticker(Stickers.rowIds.Id_beach7, 4);
         SavedSticker(Stickers.rowIds.Id_beach8, 2);
-        GameManager gm = StartGame();
+        GameManager gm = StartPlayer();
         Click(Find("StickersButton").transform);
         Run(2f);
 
@@ -139,6 +157,7 @@ public class PacksAndShopTests : TestGame
         Assert.Equal("You received a Uncommon Packet", SceneBuilder.Get<Text>(gm.MessagePopupWnd, "Message").text);
         Assert.Equal(1, GameData.Instance.CountUncommonPackets);
         Assert.Equal(0, GameData.Instance.StickersAvailable[Stickers.rowIds.Id_beach7].Count);
+        RunUntilSynced();
     }
 
     [Fact]
@@ -147,7 +166,7 @@ public class PacksAndShopTests : TestGame
         SavedSticker(Stickers.rowIds.Id_beach1, 10);
         GameData.Instance.CountSales = 3;
         GameData.Instance.Save();
-        GameManager gm = StartGame();
+        GameManager gm = StartPlayer();
         Click(Find("StickersButton").transform);
         Run(2f);
 
@@ -168,6 +187,7 @@ public class PacksAndShopTests : TestGame
         Assert.Equal("Success!", Title(gm.MessagePopupWnd));
         Assert.Equal(1, GameData.Instance.CountSales);
         Assert.Equal(DateTime.Now.Date, GameData.Instance.DateSales);
+        RunUntilSynced();
     }
 
     [Fact]
@@ -175,9 +195,10 @@ public class PacksAndShopTests : TestGame
     {
         GameData.Instance.CountShowAdsVideo = 0;
         GameData.Instance.Save();
-        GameManager gm = StartGame();
-        Run(3f);
-        Assert.Matches(@"^0:00:5\d$", gm.TimeForNextFreeStickers.text);
+        GameManager gm = StartPlayer();
+        Run(1f);
+        Assert.InRange(SecondsLeft(gm), 1, 59);
+        Assert.Equal(string.Format("0:00:{0:00}", SecondsLeft(gm)), gm.TimeForNextFreeStickers.text);
         Assert.Equal(0, GameData.Instance.CountFreePackets);
 
         RunUntil(() => GameData.Instance.CountFreePackets == 1, 70f);
@@ -189,12 +210,13 @@ public class PacksAndShopTests : TestGame
         OpenPack(gm, free);
         Assert.Equal(0, GameData.Instance.CountFreePackets);
         Assert.InRange(SecondsLeft(gm), 57, 60);
+        RunUntilSynced();
     }
 
     [Fact]
     public void RewardedVideoGivesAFreePackAndUsesAnAllowance()
     {
-        GameManager gm = StartGame();
+        GameManager gm = StartPlayer();
         OpenAllPacks(gm);
         Button video = Find("GetFreePacketBtn").GetComponent<Button>();
         Assert.True(video.gameObject.activeInHierarchy && video.interactable);
@@ -213,13 +235,14 @@ public class PacksAndShopTests : TestGame
         Assert.Equal(0, GameData.Instance.CountShowAdsVideo);
         Assert.False(video.interactable);
         Assert.True(Find("NotAvailable").activeSelf);
+        RunUntilSynced();
     }
 
     [Fact]
     public void WithNoAdToShowTheFreePackButtonIsOff()
     {
         KidozSDK.Kidoz.StandInNoFill = true;
-        GameManager gm = StartGame();
+        GameManager gm = StartPlayer();
         OpenAllPacks(gm);
         Button video = Find("GetFreePacketBtn").GetComponent<Button>();
         Assert.True(GameData.Instance.CountShowAdsVideo > 0);
@@ -228,12 +251,13 @@ public class PacksAndShopTests : TestGame
         Click(video);
         Run(1f);
         Assert.Equal(0, GameData.Instance.CountFreePackets);
+        RunUntilSynced();
     }
 
     [Fact]
     public void ChangingTabShowsAnInterstitialAtMostEverySecondsNextInterstitial()
     {
-        GameManager gm = StartGame();
+        GameManager gm = StartPlayer();
         int shown = 0;
         KidozSDK.Kidoz.interstitialClose += _ => shown++;
         Click(Find("AlbumButton").transform);
@@ -247,5 +271,81 @@ public class PacksAndShopTests : TestGame
         Run(2f);
         Assert.Equal(2, shown);
         Assert.Equal(2, gm.GetCurrentMainPage());
+    }
+
+    // J11: the shop through the billing stand-in.
+    [Fact]
+    public void ShopGivesPacksOnlyForAPaidPurchase()
+    {
+        StandInStore.SetPrice("id.small.set", "0,99 €");
+        StandInStore.SetPrice("id.middle.pack", "2,99 €");
+        StandInStore.SetPrice("id.big.pack", "4,99 €");
+        GameManager gm = StartPlayer();
+        Assert.Equal(new[] { "0,99 €", "2,99 €", "4,99 €" }, new[] { "Purchasing1", "Purchasing2", "Purchasing3" }.Select(f => SceneBuilder.Get<Text>(IAPManager.Instance, f).text));
+        OpenAllPacks(gm);
+        Click(Find("GetBuyPacketBtn").transform);
+        Run(1f);
+        Assert.True(gm.ShopPopupWdn.activeSelf);
+
+        Click(Find("Buyid_small_set").transform);
+        Run(1f);
+        Assert.Equal("Oops!", Title(gm.MessagePopupWnd));
+        Assert.Equal(0, GameData.Instance.CountCommonPackets + GameData.Instance.CountUncommonPackets);
+        Assert.False(PlayerPrefs.HasKey("BOUGHT_PACKETS"));
+
+        StandInStore.PayNextPurchase();
+        Click(Find("Buyid_small_set").transform);
+        Run(1f);
+        Assert.Equal("Congratulation", Title(gm.MessagePopupWnd));
+        Assert.Equal(4, GameData.Instance.CountCommonPackets);
+        Assert.Equal(1, GameData.Instance.CountUncommonPackets);
+        Assert.Equal(1, GameData.Instance.BoughtProducts[Products.id_small_set].count);
+        Assert.Contains("id_small_set", PlayerPrefs.GetString("BOUGHT_PACKETS"));
+        Assert.Equal(1, PlayerPrefs.GetInt("PURCHASED_PACKET"));
+        Assert.True(GameData.Instance.AdsActive);
+        RunUntil(() => !gm.ShopPopupWdn.activeSelf);
+
+        Click(SceneBuilder.Get<Button>(gm.MessagePopupWnd, "ButtonOk"));
+        Run(2f);
+        OpenPack(gm, Packs(gm, "CommonPackets")[0]);
+        RunUntil(() => (bool?)ServerRows("AvailableStickers").Single()["PurchasedPacket"] == true);
+        Assert.Equal(new JArray("id_small_set", 1), ServerRows("AvailableStickers").Single()["BoughtPackets"]);
+    }
+
+    [Fact]
+    public void AnUnknownProductIsNotBought()
+    {
+        GameManager gm = StartPlayer();
+        int faults = 0;
+        Application.logMessageReceived += (message, trace, type) => faults += type == LogType.Exception ? 1 : 0;
+        StandInStore.PayNextPurchase();
+        IAPManager.Instance.BuyProductID("id.huge.pack");
+        Run(1f);
+        Assert.Equal(0, faults);
+        Assert.False(gm.MessagePopupWnd.gameObject.activeSelf);
+        Assert.Equal(2, GameData.Instance.CountCommonPackets);
+        Assert.Empty(GameData.Instance.BoughtProducts);
+        Assert.False(IAPManager.Instance.purchasedPacket);
+    }
+
+    [Fact]
+    public void TheMiddlePackEndsTheAds()
+    {
+        GameManager gm = StartPlayer();
+        int shown = 0;
+        KidozSDK.Kidoz.interstitialClose += _ => shown++;
+        gm.ShowShopPopup();
+        Run(1f);
+        StandInStore.PayNextPurchase();
+        Click(Find("Buyid_middle_pack").transform);
+        Run(1f);
+        Assert.Equal(new[] { 8, 2, 3 }, new[] { GameData.Instance.CountCommonPackets, GameData.Instance.CountUncommonPackets, GameData.Instance.CountRarePackets });
+        Assert.False(GameData.Instance.AdsActive);
+        RunUntil(() => (bool?)ServerRows("AvailableStickers").Single()["AdsActive"] == false);
+
+        Click(Find("AlbumButton").transform);
+        Run(2f);
+        Assert.Equal(1, gm.GetCurrentMainPage());
+        Assert.Equal(0, shown);
     }
 }
