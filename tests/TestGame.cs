@@ -134,6 +134,11 @@ public class TestGame : IDisposable
 
     public void Dispose()
     {
+        for (int i = 0; i < 500 && !Parse.ParseClient.StandInIdle; i++)
+        {
+            System.Threading.Thread.Sleep(10);
+        }
+        System.Threading.Thread.Sleep(50);
         Engine.Reset();
         try
         {

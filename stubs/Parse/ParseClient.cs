@@ -22,6 +22,12 @@ namespace Parse
             set { serverUnreachable = value; }
         }
 
+        // Stand-in only: no request is being answered.
+        public static bool StandInIdle
+        {
+            get { return ParseServer.inFlight == 0; }
+        }
+
         public static void Initialize(Configuration configuration)
         {
             if (configuration == null)

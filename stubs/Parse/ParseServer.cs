@@ -53,8 +53,11 @@ namespace Parse
         }
 
         // One request: on a background task, under the lock, faulting only with ParseException.
+        internal static int inFlight;
+
         internal static Task<T> Run<T>(string path, Exception early, Func<ParseServer, T> work)
         {
+            System.Threading.Interlocked.Increment(ref inFlight);
             return Task.Run(() =>
             {
                 try
@@ -89,6 +92,10 @@ namespace Parse
                 catch (Exception e)
                 {
                     throw new ParseException(ParseException.ErrorCode.OtherCause, e.Message, e);
+                }
+                finally
+                {
+                    System.Threading.Interlocked.Decrement(ref inFlight);
                 }
             });
         }
