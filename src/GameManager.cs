@@ -239,7 +239,7 @@ public class GameManager : MonoBehaviour
         apSticketInfoPopupWdn = SticketInfoPopupWdn.GetComponent<AnimatePopup>();
         apSettingsPopupWdn = SettingsPopupWdn.GetComponent<AnimatePopup>();
         apMoreGamesPopupWdn = MoreGamesPopupWdn.GetComponent<AnimatePopup>();
-        apCrossPromoPopupWdn = CrossPromoPopupWdn.GetComponentInChildren<AnimatePopup>();
+        apCrossPromoPopupWdn = CrossPromoPopupWdn.GetComponentInChildren<AnimatePopup>(true);
         apShopPopupWdn = ShopPopupWdn.GetComponent<AnimatePopup>();
 
         apCongratulationPopupWdn = CongratulationPopupWdn.GetComponent<AnimatePopup>();

@@ -40,7 +40,7 @@ public static class GameScene
         Node<FriendsFacebook>(canvas, "FriendsFacebook");
 
         BuildPrefabs(pool, prefabs);
-        BuildCrossPromo(prefabs);
+        BuildCrossPromo(prefabs, Get<Transform>(gm.CrossPromoPopupWdn.GetComponent<AnimatePopup>(), "Popup"));
     }
 
     private static void BuildSpritePool()
@@ -190,8 +190,8 @@ public static class GameScene
         gm.LoadingMoreGames = Node(gm.MoreGamesPopupWdn.transform, "LoadingMoreGames");
         Click(gm.MoreGamesPopupWdn.transform, "CloseButton", gm, "HideFreeGames");
 
-        gm.CrossPromoPopupWdn = Node(canvas, "CrossPromoPopupWdn", false);
-        Popup<AnimatePopup>(gm.CrossPromoPopupWdn.transform, "Window").gameObject.SetActive(true);
+        gm.CrossPromoPopupWdn = Popup<AnimatePopup>(canvas, "CrossPromoPopupWdn").gameObject;
+        gm.CrossPromoPopupWdn.GetComponent<RectTransform>().anchoredPosition = new Vector2(-2000f, 2000f);
         Click(gm.CrossPromoPopupWdn.transform, "CloseButton", gm, "HideCrossPromo");
 
         gm.ShopPopupWdn = Popup<AnimatePopup>(canvas, "ShopPopupWdn").gameObject;
@@ -267,18 +267,35 @@ public static class GameScene
         pool.PrefabsRareStickers = rares.ToArray();
     }
 
-    // The cross-promotion canvas with its screens and the parental gate.
-    private static void BuildCrossPromo(Transform prefabs)
+    // The cross-promotion canvas with its screens and the parental gate, woken once built. The
+    // cross-promo screen's scroll view with the two icon grids is the game's cross-promo popup.
+    private static void BuildCrossPromo(Transform prefabs, Transform popup)
     {
         Node<ParseManagerMT>(null, "ParseManagerMT");
-        GameObject root = Node(null, "UICanvasMainScene");
+        GameObject root = Node(null, "UICanvasMainScene", false);
         UICanvasMainScene canvas = root.AddComponent<UICanvasMainScene>();
         Set(canvas, "crossPromoIconPrefab", Node<UIIconCrossPromo>(prefabs, "CrossPromoIcon"));
-        AutoWire(canvas);
-        UIScreenCrossPromo screen = Get<UIScreenCrossPromo>(canvas, "screenCrossPromo");
+        UIScreenCrossPromo screen = Node(root.transform, "screenCrossPromo").AddComponent<UIScreenCrossPromo>();
+        screen.scrollView = Node(popup, "ScrollView").GetComponent<RectTransform>();
+        screen.scrollViewContainer = Node(screen.scrollView, "Container").GetComponent<RectTransform>();
+        screen.scrollViewContainer.gameObject.AddComponent<VerticalLayoutGroup>();
+        screen.topContentMT = Node(screen.scrollViewContainer, "topContentMT").GetComponent<RectTransform>();
+        screen.topContentMLP = Node(screen.scrollViewContainer, "topContentMLP").GetComponent<RectTransform>();
+        screen.bottomContentMT = Node<UIScreenCrossPromoBottomContent>(screen.scrollViewContainer, "bottomContentMT");
+        screen.bottomContentMLP = Node<UIScreenCrossPromoBottomContent>(screen.scrollViewContainer, "bottomContentMLP");
+        screen.bottomContentMT.gameObject.AddComponent<GridLayoutGroup>().constraintCount = 3;
+        screen.bottomContentMLP.gameObject.AddComponent<GridLayoutGroup>().constraintCount = 3;
         screen.bottomContentMLP.type = UIScreenCrossPromoBottomContent.GameType.MY_LITTLE_PRINCESS;
+        canvas.screenCrossPromo = screen;
+        AutoWire(canvas);
         UIScreenParentalControl gate = Get<UIScreenParentalControl>(canvas, "screenParentalControl");
         UIMathBoard board = Get<UIMathBoard>(gate, "mathBoard");
-        Set(board, "txtBtnAnswers", Enumerable.Range(0, 3).Select(i => Node<UITextButton>(board.transform, "Answer" + i)).ToArray());
+        UITextButton[] answers = Enumerable.Range(0, 3).Select(i => Node<UITextButton>(board.transform, "Answer" + i)).ToArray();
+        for (int i = 0; i < answers.Length; i++)
+        {
+            answers[i].uniqueID = "answer" + i;
+        }
+        Set(board, "txtBtnAnswers", answers);
+        root.SetActive(true);
     }
 }
