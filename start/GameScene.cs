@@ -219,6 +219,7 @@ public static class GameScene
         Click(newStickers.transform, "CloseButton", gm, "HideNewStickersPopup");
 
         TradeStickers trade = Popup<TradeStickers>(canvas, "TradeDuplicatedStikersPopupWnd");
+        Get<Button>(trade, "NoBtn").transform.SetParent(Node(trade.transform, "NoGroup").transform, false);
         gm.TradeDuplicatedStikersPopupWnd = trade.gameObject;
         Click(Get<Button>(trade, "OkBtn"), trade, "ClickOk");
         Click(Get<Button>(trade, "NoBtn"), trade, "ClickNo");
@@ -252,6 +253,7 @@ public static class GameScene
         pool.PrefabStickerContainer = Node<StickerContainer>(prefabs, "StickerContainer");
         pool.PrefabStickerController = BuildSticker(prefabs, "StickerController");
         pool.PrefabFriendButton = Node<FriendButton>(prefabs, "FriendButton");
+        Click(pool.PrefabFriendButton, pool.PrefabFriendButton, "OnClick");
         pool.PrefabMoreGame = Node<MoreGame>(prefabs, "MoreGame");
         Click(pool.PrefabMoreGame, pool.PrefabMoreGame, "OnClick");
         List<RareSticker> rares = new List<RareSticker>();
