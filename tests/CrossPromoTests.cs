@@ -111,8 +111,10 @@ public class CrossPromoTests : TestGame
         OpenCrossPromo(gm);
         Tap(Icons(UICanvasMainScene.Instance.screenCrossPromo.bottomContentMT)[0]);
 
+        System.Collections.Generic.HashSet<string> questions = new System.Collections.Generic.HashSet<string>();
         for (int i = 0; i < 30; i++)
         {
+            questions.Add(Board.txtQuestion.text);
             int[] terms = Board.txtQuestion.text.Replace(" = ?", "").Split('+').Select(int.Parse).ToArray();
             Assert.InRange(terms[0] + terms[1], 2, 9);
             Assert.Equal(3, Board.txtBtnAnswers.Select(b => b.txt.text).Distinct().Count());
@@ -122,6 +124,7 @@ public class CrossPromoTests : TestGame
             Assert.DoesNotContain(Engine.OpenedUrls, u => u.Contains("id5"));
         }
 
+        Assert.True(questions.Count > 1);
         Tap(Answer(true));
         Assert.Equal("market://details?id=id5", Engine.OpenedUrls.Last());
         Tap(Icons(UICanvasMainScene.Instance.screenCrossPromo.bottomContentMT)[0]);

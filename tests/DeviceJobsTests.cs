@@ -43,14 +43,14 @@ public class DeviceJobsTests : TestGame
         TimerRunning();
         Engine.ApplicationPause(true);
         Assert.NotNull(Pending());
+        GameData.Instance.SoundEnabled = false;
         Click(Find("SettingsButton").transform);
         Run(1f);
         Assert.True(gm.SettingsPopupWdn.gameObject.activeSelf);
-        Assert.True(Toggle("MusicCheckBox").isOn && Toggle("SoundCheckBox").isOn && Toggle("AlertsCheckBox").isOn);
+        Assert.True(Toggle("MusicCheckBox").isOn && !Toggle("SoundCheckBox").isOn && Toggle("AlertsCheckBox").isOn);
         Assert.True(Music.isPlaying);
 
         Toggle("MusicCheckBox").isOn = false;
-        Toggle("SoundCheckBox").isOn = false;
         Toggle("AlertsCheckBox").isOn = false;
         Assert.False(Music.isPlaying);
         Assert.Null(Pending());
