@@ -176,6 +176,10 @@ public static class GameScene
         Click(Get<GameObject>(info, "ButtonAscFriend").transform, info, "OnClickAsk");
         Click(Get<GameObject>(info, "ButtonSell").transform, info, "OnClickSell");
         Set(info, "MButtonSell", Get<GameObject>(info, "ButtonSell").AddComponent<MenuButton>());
+        foreach (string button in new[] { "ButtonStick", "ButtonSendToFriend", "ButtonAscFriend", "ButtonSell" })
+        {
+            Get<GameObject>(info, button).AddComponent<MoveObject>().Content = Get<GameObject>(info, button).transform;
+        }
         Click(info.transform, "CloseButton", gm, "HideSticketInfoPopup");
 
         SettingsPopup settings = Popup<SettingsPopup>(canvas, "SettingsPopupWdn");

@@ -14,7 +14,7 @@ public class StartTests : TestGame
 
         Assert.Equal("Game", Engine.ActiveSceneName);
         Assert.Equal("0/183 Stickers", gm.CountStickers.text);
-        Assert.Contains(ServerRows("games"), row => (string)row["user_id"] == SystemInfo.deviceUniqueIdentifier);
+        RunUntil(() => ServerRows("games").Any(row => (string)row["user_id"] == SystemInfo.deviceUniqueIdentifier));
         RunUntil(() => ServerRows("AvailableStickers").Count == 1);
         Assert.Equal(2, GameData.Instance.CountCommonPackets);
         Assert.Equal(1, GameData.Instance.CountRarePackets);

@@ -132,6 +132,12 @@ public class TestGame : IDisposable
 
     public void Dispose()
     {
+        // Server work still in flight ends in this test's world, not in the next test's.
+        for (int i = 0; i < 40; i++)
+        {
+            Engine.Step(0.05f);
+            System.Threading.Thread.Sleep(5);
+        }
         Engine.Reset();
         try
         {

@@ -362,9 +362,11 @@ namespace UnityEngine
             SendToAll("OnApplicationPause", paused);
         }
 
+        // As Unity does on quit, PlayerPrefs are written to disk after OnApplicationQuit.
         public static void ApplicationQuit()
         {
             SendToAll("OnApplicationQuit", null);
+            PlayerPrefs.Save();
         }
 
         public static void KeyUp(KeyCode key)
