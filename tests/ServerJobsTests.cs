@@ -6,6 +6,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static ServerSteps;
 
 /// <summary>
 /// The jobs that rest on the Parse server: saved game and synchronisation (J26), gallery codes
@@ -15,59 +16,6 @@ public class ServerJobsTests : TestGame
 {
     const Stickers.rowIds Beach1 = Stickers.rowIds.Id_beach1;
     const Stickers.rowIds Beach2 = Stickers.rowIds.Id_beach2;
-
-    /// <summary>
-    /// The player quits and starts the game again on the same data folder and server file.
-    /// </summary>
-    public static GameManager Restart()
-    {
-        Engine.ApplicationQuit();
-        Engine.Reset();
-        ResetStatics();
-        Program.RegisterScenes();
-        return StartGame();
-    }
-
-    /// <summary>
-    /// A new player's start, run until the server holds the player's AvailableStickers row.
-    /// </summary>
-    public static GameManager StartNewPlayer()
-    {
-        GameManager gm = StartGame();
-        RunUntil(() => ServerRows("AvailableStickers").Count == 1);
-        return gm;
-    }
-
-    public static JObject ServerRow()
-    {
-        return (JObject)ServerRows("AvailableStickers").Single();
-    }
-
-    /// <summary>
-    /// Runs the action, then frames until the server's row has been saved again.
-    /// </summary>
-    public static void AndServerSaves(Action action)
-    {
-        DateTime before = (DateTime)ServerRow()["updatedAt"];
-        action();
-        RunUntil(() => (DateTime)ServerRow()["updatedAt"] != before);
-    }
-
-    /// <summary>
-    /// Writes the server stand-in's file as a user seeding it would.
-    /// </summary>
-    public static void EditServer(Action<JObject> edit)
-    {
-        string path = Environment.GetEnvironmentVariable("PARSE_SERVER_DATA");
-        JObject data = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
-        edit(data);
-        File.WriteAllText(path, data.ToString());
-    }
-
-    public static string Message(MessagePopup popup)
-    {
-        return popup.gameObject.activeSelf ? SceneBuilder.Get<Text>(popup, "Message").text : null;
-    }
 
     // The stickers tab, a click on the owned sticker, then "send" on its info.
     static InputField SendToGallery(GameManager gm, Stickers.rowIds id)
@@ -132,6 +80,49 @@ public class ServerJobsTests : TestGame
         Click(SceneBuilder.Get<Button>(gm.SendStickerToGalleryWnd, "SaveBtn"));
         Assert.Equal("Screenshot saved to the gallery!", Message(gm.MessagePopupWnd));
         Assert.Single(Directory.GetFiles(Path.Combine(DataPath, "Gallery"), "*.png"));
+
+        CloseSendToGallery(gm);
+        Click(gm.SticketInfoPopupWdn.transform.Find("CloseButton"));
+        Run(2f);
+        Assert.Equal(1, gm.StickersContainers.Single(c => c.Sticker.ID == Beach1).Count);
+    }
+
+    [Fact]
+    public void ARedeemedCodeIsReplacedWhileWrongCodesAndFailedSavesAreRefused()
+    {
+        GameManager gm = StartNewPlayer();
+        gm.AddNewSticker(Beach1, 3);
+        gm.ReInit();
+        string first = null;
+        AndServerSaves(() => first = SendToGallery(gm, Beach1).text);
+        CloseSendToGallery(gm);
+
+        // A friend redeems the code on another device.
+        EditServer(data => data["Gallery"] = new JArray());
+        string second = null;
+        AndServerSaves(() => second = SendToGallery(gm, Beach1).text);
+        Assert.NotEqual(first, second);
+        Assert.Equal(second, GameData.Instance.StickersGallery[Beach1]);
+        Assert.Equal(1, GameData.Instance.StickersAvailable[Beach1].Count);
+        Assert.Null(Message(gm.MessagePopupWnd));
+
+        File.WriteAllText(Path.Combine(DataPath, "Gallery"), "a file where the gallery folder goes");
+        Click(SceneBuilder.Get<Button>(gm.SendStickerToGalleryWnd, "SaveBtn"));
+        Assert.Equal("Screenshot not saved!", Message(gm.MessagePopupWnd));
+        Assert.True(SceneBuilder.Get<Button>(gm.SendStickerToGalleryWnd, "SaveBtn").interactable);
+        CloseSendToGallery(gm);
+        Click(gm.SticketInfoPopupWdn.transform.Find("CloseButton"));
+        gm.SetActiveHome();
+        Run(2f);
+
+        foreach (string wrong in new[] { first, "", second.Substring(1) })
+        {
+            GetFromGallery(gm, wrong);
+            Assert.Equal("Code is not correct!", Message(gm.MessagePopupWnd));
+            gm.HideMessagePopup();
+            Run(1f);
+        }
+        Assert.Equal(1, GameData.Instance.StickersAvailable[Beach1].Count);
     }
 
     [Fact]
@@ -205,5 +196,65 @@ public class ServerJobsTests : TestGame
         Assert.Equal(new[] { "Town", "Farm" }, games.Select(g => g.Name.text));
         Click(games[1]);
         Assert.Equal("https://store.test/farm", Engine.OpenedUrls.Last());
+    }
+}
+
+/// <summary>
+/// Steps of the server jobs' tests: restarts, the server's row and the message popup.
+/// </summary>
+public static class ServerSteps
+{
+    /// <summary>
+    /// The player quits and starts the game again on the same data folder and server file.
+    /// </summary>
+    public static GameManager Restart(Action beforeStart = null)
+    {
+        Engine.ApplicationQuit();
+        Engine.Reset();
+        TestGame.ResetStatics();
+        beforeStart?.Invoke();
+        Program.RegisterScenes();
+        return TestGame.StartGame();
+    }
+
+    /// <summary>
+    /// A new player's start, run until the server holds the player's AvailableStickers row.
+    /// </summary>
+    public static GameManager StartNewPlayer()
+    {
+        GameManager gm = TestGame.StartGame();
+        TestGame.RunUntil(() => TestGame.ServerRows("AvailableStickers").Count == 1);
+        return gm;
+    }
+
+    public static JObject ServerRow()
+    {
+        return (JObject)TestGame.ServerRows("AvailableStickers").Single();
+    }
+
+    /// <summary>
+    /// Runs the action, then frames until the server's row has been saved again.
+    /// </summary>
+    public static void AndServerSaves(Action action)
+    {
+        DateTime before = (DateTime)ServerRow()["updatedAt"];
+        action();
+        TestGame.RunUntil(() => (DateTime)ServerRow()["updatedAt"] != before);
+    }
+
+    /// <summary>
+    /// Writes the server stand-in's file as a user seeding it would.
+    /// </summary>
+    public static void EditServer(Action<JObject> edit)
+    {
+        string path = Environment.GetEnvironmentVariable("PARSE_SERVER_DATA");
+        JObject data = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
+        edit(data);
+        File.WriteAllText(path, data.ToString());
+    }
+
+    public static string Message(MessagePopup popup)
+    {
+        return popup.gameObject.activeSelf ? SceneBuilder.Get<Text>(popup, "Message").text : null;
     }
 }

@@ -16,6 +16,8 @@ public class TestGame : IDisposable
 
     public TestGame()
     {
+        // The game's server work runs on pool threads: enough of them that none waits for one.
+        System.Threading.ThreadPool.SetMinThreads(16, 16);
         DataPath = Path.Combine(Path.GetTempPath(), "sticker-album-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
