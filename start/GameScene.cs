@@ -230,6 +230,7 @@ public static class GameScene
 
         gm.MessagePopupWnd = Popup<MessagePopup>(canvas, "MessagePopupWnd");
         Click(Get<Button>(gm.MessagePopupWnd, "ButtonOk"), gm.MessagePopupWnd, "ClickOk");
+        Click(Get<Button>(gm.MessagePopupWnd, "ButtonOk"), gm, "HideMessagePopup");
         gm.MessagePopupWhithCancelWnd = Popup<MessagePopup>(canvas, "MessagePopupWhithCancelWnd");
         Click(Get<Button>(gm.MessagePopupWhithCancelWnd, "ButtonOk"), gm.MessagePopupWhithCancelWnd, "ClickOk");
         Click(gm.MessagePopupWhithCancelWnd.transform, "CancelButton", gm, "HideMessagePopupWithCancel");

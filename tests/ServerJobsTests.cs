@@ -119,8 +119,9 @@ public class ServerJobsTests : TestGame
         {
             GetFromGallery(gm, wrong);
             Assert.Equal("Code is not correct!", Message(gm.MessagePopupWnd));
-            gm.HideMessagePopup();
+            Click(SceneBuilder.Get<Button>(gm.MessagePopupWnd, "ButtonOk"));
             Run(1f);
+            Assert.Null(Message(gm.MessagePopupWnd));
         }
         Assert.Equal(1, GameData.Instance.StickersAvailable[Beach1].Count);
     }

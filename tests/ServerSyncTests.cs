@@ -46,6 +46,7 @@ public class ServerSyncTests : TestGame
 
         gm = Restart();
         RunUntil(() => IAPManager.Instance.sessionsPlayed == sessions + 1);
+        Assert.Single(ServerRows("games"));
         GameData data = GameData.Instance;
         Assert.Equal(2, data.StickersAvailable[Beach1].Count);
         Assert.Contains(gm.StickersContainers, c => c.Sticker.ID == Beach1 && c.Count == 2);
@@ -138,7 +139,7 @@ public class ServerSyncTests : TestGame
         Assert.Equal(2, GameData.Instance.StickersAvailable[Beach1].Count);
         Assert.Empty(GameData.Instance.StickersGallery);
 
-        gm.HideMessagePopup();
+        Click(SceneBuilder.Get<Button>(gm.MessagePopupWnd, "ButtonOk"));
         Run(1f);
         gm.ShowFreeGames();
         RunUntil(() => Message(gm.MessagePopupWnd) != null);
