@@ -9,8 +9,8 @@ using Xunit;
 using static ServerSteps;
 
 /// <summary>
-/// The jobs that rest on the Parse server: saved game and synchronisation (J26), gallery codes
-/// (J12, J13), reset progress (J14), more games (J16) and a start without the server.
+/// Jobs that rest on the Parse server: gallery codes (J12, J13), reset progress (J14) and more
+/// games (J16). The saved game (J26) is in ServerSyncTests.
 /// </summary>
 public class ServerJobsTests : TestGame
 {
