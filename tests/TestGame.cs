@@ -16,6 +16,8 @@ public class TestGame : IDisposable
 
     public TestGame()
     {
+        // The game's server work runs on pool threads: enough of them that none waits for one.
+        System.Threading.ThreadPool.SetMinThreads(16, 16);
         DataPath = Path.Combine(Path.GetTempPath(), "sticker-album-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
@@ -23,8 +25,6 @@ public class TestGame : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PING_HOST", "127.0.0.1");
         Engine.Reset();
         ResetStatics();
-        // Earlier tests' Parse and ping tasks must not starve this test's tasks on a small machine.
-        System.Threading.ThreadPool.SetMinThreads(16, 16);
         Program.RegisterScenes();
     }
 
@@ -134,6 +134,12 @@ public class TestGame : IDisposable
 
     public void Dispose()
     {
+        // Server work still in flight ends in this test's world, not in the next test's.
+        for (int i = 0; i < 40; i++)
+        {
+            Engine.Step(0.05f);
+            System.Threading.Thread.Sleep(5);
+        }
         for (int i = 0; i < 500 && !Parse.ParseClient.StandInIdle; i++)
         {
             System.Threading.Thread.Sleep(10);
