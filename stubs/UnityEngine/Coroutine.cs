@@ -19,16 +19,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-
-        public WaitForSecondsRealtime(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
     }
@@ -71,26 +61,9 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return predicate(); }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     // A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.
@@ -140,10 +113,6 @@ namespace UnityEngine
             if (waitFor is WaitForSeconds)
             {
                 return Time.time >= resumeAt;
-            }
-            if (waitFor is WaitForSecondsRealtime)
-            {
-                return Time.realtimeSinceStartup >= resumeAt;
             }
             if (waitFor is Coroutine c)
             {
@@ -203,10 +172,6 @@ namespace UnityEngine
                 if (current is WaitForSeconds wait)
                 {
                     resumeAt = Time.time + wait.seconds;
-                }
-                else if (current is WaitForSecondsRealtime realtime)
-                {
-                    resumeAt = Time.realtimeSinceStartup + realtime.seconds;
                 }
                 return;
             }

@@ -35,7 +35,6 @@ namespace UnityEngine
             public MonoBehaviour target;
             public string method;
             public float time;
-            public float repeat;
         }
 
         public static void RegisterScene(string name, Action build)
@@ -172,19 +171,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
-            invokes.Add(new InvokeCall { target = target, method = method, time = Time.time + time, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == target && i.method == method);
+            invokes.Add(new InvokeCall { target = target, method = method, time = Time.time + time });
         }
 
         internal static void QueueDestroy(Object obj, float time)
@@ -276,14 +265,7 @@ namespace UnityEngine
             RunCoroutines(false);
             foreach (InvokeCall call in invokes.Where(i => i.time <= Time.time).ToList())
             {
-                if (call.repeat < 0f)
-                {
-                    invokes.Remove(call);
-                }
-                else
-                {
-                    call.time += call.repeat;
-                }
+                invokes.Remove(call);
                 if (call.target && call.target.isActiveAndEnabled)
                 {
                     call.target.Receive(call.method, null);
@@ -408,21 +390,10 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float unscaledDeltaTime
         {
             get { return deltaTime; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return time; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return time; }
         }
     }
 }

@@ -52,23 +52,11 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        public bool used { get; private set; }
-
-        public void Use()
-        {
-            used = true;
-        }
     }
 
     public class PointerEventData : BaseEventData
     {
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public int pointerId { get; set; }
-        public int clickCount { get; set; } = 1;
-        public GameObject pointerDrag { get; set; }
-        public GameObject pointerEnter { get; set; }
 
         public PointerEventData(EventSystem eventSystem)
         {
@@ -77,7 +65,6 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
     }
 
     public enum EventTriggerType

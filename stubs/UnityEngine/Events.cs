@@ -8,7 +8,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public class PersistentCall
@@ -35,16 +34,6 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string methodName, object argument)
         {
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument, hasArgument = true });
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return persistentCalls.Count;
-        }
-
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
         }
 
         protected void InvokeAll(object[] args)

@@ -24,13 +24,6 @@ namespace UnityEngine
         public virtual int height { get; protected set; }
     }
 
-    public enum TextureFormat
-    {
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
-    }
-
     public class Texture2D : Texture
     {
         private Color32[] pixels;
@@ -38,10 +31,6 @@ namespace UnityEngine
         public Texture2D(int width, int height)
         {
             Resize(width, height);
-        }
-
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height)
-        {
         }
 
         private void Resize(int w, int h)
@@ -61,14 +50,6 @@ namespace UnityEngine
         public void SetPixel(int x, int y, Color color)
         {
             pixels[y * width + x] = color;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            for (int i = 0; i < pixels.Length && i < colors.Length; i++)
-            {
-                pixels[i] = colors[i];
-            }
         }
 
         public void Apply()
@@ -312,11 +293,6 @@ namespace UnityEngine
             get { return !isDone; }
         }
 
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
         public string error
         {
             get
@@ -366,11 +342,8 @@ namespace UnityEngine
     {
         private readonly Task<int> reply;
 
-        public string ip { get; private set; }
-
         public Ping(string address)
         {
-            ip = address;
             string host = Environment.GetEnvironmentVariable("UNITY_PING_HOST");
             reply = string.IsNullOrEmpty(host) ? Task.FromResult(-1) : Task.Run(() => Send(host));
         }
@@ -415,38 +388,20 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool mute;
-        public bool loop;
-        public bool playOnAwake = true;
         [NonSerialized]
         private float endTime = -1f;
 
         public bool isPlaying
         {
-            get { return endTime >= 0f && (loop || clip == null || Time.time < endTime); }
+            get { return endTime >= 0f && (clip == null || Time.time < endTime); }
         }
-
-        public float time { get; set; }
 
         public void Play()
         {
             endTime = Time.time + (clip == null ? 0f : clip.length);
         }
 
-        public void PlayOneShot(AudioClip oneShot)
-        {
-        }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale)
-        {
-        }
-
         public void Stop()
-        {
-            endTime = -1f;
-        }
-
-        public void Pause()
         {
             endTime = -1f;
         }
@@ -508,23 +463,10 @@ namespace UnityEngine
         {
             currentState = stateName;
         }
-
-        public void SetTrigger(string name)
-        {
-            currentState = name;
-        }
-
-        public void SetBool(string name, bool value)
-        {
-        }
     }
 
     public class Camera : Behaviour
     {
-        public static Camera main
-        {
-            get { return Object.FindObjectOfType<Camera>(); }
-        }
     }
 
     public class GUIStyleState
@@ -536,7 +478,5 @@ namespace UnityEngine
     public class GUIStyle
     {
         public GUIStyleState normal = new GUIStyleState();
-        public int fontSize;
-        public bool wordWrap;
     }
 }

@@ -75,14 +75,6 @@ namespace UnityEngine
             Engine.QueueDestroy(obj, Time.time + delay);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj)
-            {
-                Engine.DestroyNow(obj);
-            }
-        }
-
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -100,11 +92,6 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type)
         {
             return FindObjectsOfType(type).FirstOrDefault();
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
         }
 
         public static Object[] FindObjectsOfType(Type type)
@@ -335,22 +322,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string tooltip)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max)
-        {
-        }
-    }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
@@ -368,23 +339,6 @@ namespace UnityEngine
         public AddComponentMenu(string menuName)
         {
         }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public class CreateAssetMenuAttribute : Attribute
-    {
-        public string fileName { get; set; }
-        public string menuName { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public class DisallowMultipleComponent : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public class ExecuteInEditMode : Attribute
-    {
     }
 
     public enum RuntimeInitializeLoadType

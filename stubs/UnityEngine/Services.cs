@@ -60,11 +60,6 @@ namespace UnityEngine
             Write(LogType.Log, message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write(LogType.Log, string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Write(LogType.Warning, message);
@@ -73,11 +68,6 @@ namespace UnityEngine
         public static void LogError(object message)
         {
             Write(LogType.Error, message);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write(LogType.Error, string.Format(format, args));
         }
 
         public static void LogException(Exception exception)
@@ -108,12 +98,6 @@ namespace UnityEngine
 
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static string version { get; set; } = "1.0";
-        public static string identifier { get; set; } = "com.stickers.album";
-        public static int targetFrameRate { get; set; }
-        public static bool runInBackground { get; set; }
 
         public static string persistentDataPath
         {
@@ -127,11 +111,6 @@ namespace UnityEngine
                 Directory.CreateDirectory(path);
                 return path;
             }
-        }
-
-        public static string dataPath
-        {
-            get { return AppContext.BaseDirectory; }
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
@@ -193,7 +172,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Values[key] = (long)value; }
-        public static void SetFloat(string key, float value) { Values[key] = (double)value; }
         public static void SetString(string key, string value) { Values[key] = value; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
@@ -202,21 +180,10 @@ namespace UnityEngine
             Values.Remove(key);
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-        }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             object value;
             return Values.TryGetValue(key, out value) && value is long l ? (int)l : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object value;
-            return Values.TryGetValue(key, out value) && value is double d ? (float)d : defaultValue;
         }
 
         public static string GetString(string key, string defaultValue = "")
@@ -249,41 +216,21 @@ namespace UnityEngine
         {
             return min + (float)generator.NextDouble() * (max - min);
         }
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 1536;
         public static int height { get; set; } = 2731;
-        public static float dpi { get { return 320f; } }
-        public static bool fullScreen { get; set; } = true;
-        public static int sleepTimeout { get; set; }
     }
 
     public static class Input
     {
         public static bool multiTouchEnabled { get; set; } = true;
-        public static Vector3 mousePosition { get; set; }
-        public static int touchCount { get { return 0; } }
 
         public static bool GetKeyUp(KeyCode key)
         {
             return Engine.keysUp.Contains(key);
-        }
-
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return Engine.keysUp.Contains(key);
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return false;
         }
     }
 
@@ -307,21 +254,6 @@ namespace UnityEngine
         {
             get { return "Android OS 9 / API-28"; }
         }
-
-        public static string deviceModel
-        {
-            get { return "Linux stand-in device"; }
-        }
-
-        public static int systemMemorySize
-        {
-            get { return 4096; }
-        }
-    }
-
-    public class TextAsset : Object
-    {
-        public string text { get; internal set; }
     }
 
     // Resources.Load reads the JSON assets that the build copies next to the game in Resources/.
@@ -340,10 +272,6 @@ namespace UnityEngine
                 return null;
             }
             string json = File.ReadAllText(file);
-            if (type == typeof(TextAsset))
-            {
-                return new TextAsset { text = json, name = path };
-            }
             Object asset = (Object)Activator.CreateInstance(type, true);
             JsonUtility.FromJsonOverwrite(json, asset);
             asset.name = Path.GetFileName(path);
@@ -391,11 +319,6 @@ namespace UnityEngine
         public static void FromJsonOverwrite(string json, object target)
         {
             JsonConvert.PopulateObject(json, target, settings);
-        }
-
-        public static string ToJson(object obj)
-        {
-            return JsonConvert.SerializeObject(obj, settings);
         }
     }
 }
