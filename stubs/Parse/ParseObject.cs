@@ -116,19 +116,8 @@ namespace Parse
                 }
             }
 
-            JObject fields = new JObject();
-            Exception early = null;
-            try
-            {
-                foreach (KeyValuePair<string, object> pair in sent)
-                {
-                    fields[pair.Key] = ParseWire.Encode(pair.Value);
-                }
-            }
-            catch (Exception e)
-            {
-                early = e;
-            }
+            Exception early;
+            JObject fields = ParseWire.EncodeAll(sent, out early);
 
             return ParseServer.Run(path, early, server =>
             {

@@ -66,19 +66,8 @@ namespace Parse
         Task<TResult> Run<TResult>(int limit, Func<List<T>, TResult> answer)
         {
             string path = ParseServer.DataPath();
-            Dictionary<string, JToken> constraints = new Dictionary<string, JToken>();
-            Exception early = null;
-            try
-            {
-                foreach (KeyValuePair<string, object> pair in where)
-                {
-                    constraints[pair.Key] = ParseWire.Encode(pair.Value);
-                }
-            }
-            catch (Exception e)
-            {
-                early = e;
-            }
+            Exception early;
+            JObject constraints = ParseWire.EncodeAll(where, out early);
 
             return ParseServer.Run(path, early, server =>
             {

@@ -157,10 +157,10 @@ namespace Parse
             return table;
         }
 
-        internal List<JObject> Find(string className, Dictionary<string, JToken> constraints, string orderKey, List<string> includes, int limit)
+        internal List<JObject> Find(string className, JObject constraints, string orderKey, List<string> includes, int limit)
         {
             IEnumerable<JObject> rows = Table(className).Cast<JObject>()
-                .Where(row => constraints.All(constraint => Matches(row[constraint.Key], constraint.Value)));
+                .Where(row => constraints.Properties().All(constraint => Matches(row[constraint.Name], constraint.Value)));
             if (orderKey != null)
             {
                 rows = rows.OrderBy(row => row[orderKey], Comparer<JToken>.Create(Compare));

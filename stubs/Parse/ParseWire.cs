@@ -31,6 +31,26 @@ namespace Parse
             return DateTime.Parse((string)token, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
         }
 
+        // Encodes each value; a value that the wire can't carry is kept as the error that the
+        // request's task faults with.
+        internal static JObject EncodeAll(IEnumerable<KeyValuePair<string, object>> values, out Exception early)
+        {
+            JObject encoded = new JObject();
+            early = null;
+            try
+            {
+                foreach (KeyValuePair<string, object> pair in values)
+                {
+                    encoded[pair.Key] = Encode(pair.Value);
+                }
+            }
+            catch (Exception e)
+            {
+                early = e;
+            }
+            return encoded;
+        }
+
         internal static JToken Encode(object value)
         {
             if (value == null)
