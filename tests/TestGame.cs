@@ -135,16 +135,11 @@ public class TestGame : IDisposable
     public void Dispose()
     {
         // Server work still in flight ends in this test's world, not in the next test's.
-        for (int i = 0; i < 40; i++)
+        for (int i = 0; i < 40 || (i < 1000 && !Parse.ParseClient.StandInIdle); i++)
         {
             Engine.Step(0.05f);
             System.Threading.Thread.Sleep(5);
         }
-        for (int i = 0; i < 500 && !Parse.ParseClient.StandInIdle; i++)
-        {
-            System.Threading.Thread.Sleep(10);
-        }
-        System.Threading.Thread.Sleep(50);
         Engine.Reset();
         try
         {
