@@ -20,7 +20,7 @@ public static class GameScene
         BuildSpritePool();
         Transform prefabs = Node(null, "Prefabs", false).transform;
         Pool pool = Node(null, "Pool").AddComponent<Pool>();
-        ParseManager parseManager = Node<ParseManager>(null, "ParseManager");
+        Node<ParseManager>(null, "ParseManager");
         IAPManager iap = Node<IAPManager>(null, "IAPManager");
         Node<UnityAdsHandler>(null, "UnityAdsHandler");
         Node<Appsflyer>(null, "Appsflyer");
