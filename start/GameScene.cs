@@ -37,6 +37,7 @@ public static class GameScene
         Click(Node(canvas, "StickersButton").transform, gm, "SetActiveStickers");
         Click(Node(canvas, "SettingsButton").transform, gm, "ShowSettings");
         Click(Node(canvas, "FacebookButton").transform, gm, "LinkToFacebookPage");
+        Click(Node(canvas, "InviteButton").transform, gm, "ShowInviteFacebookPopup");
         Node<FriendsFacebook>(canvas, "FriendsFacebook");
 
         BuildPrefabs(pool, prefabs);
@@ -103,6 +104,7 @@ public static class GameScene
         Click(Get<Button>(tabButtons, "AllButton"), tabButtons, "OnClickAllButton");
         Click(Get<Button>(tabButtons, "StickButton"), tabButtons, "OnClickStickButton");
         Click(Get<Button>(tabButtons, "SellButton"), tabButtons, "OnClickSellButton");
+        Click(Get<GameObject>(tabButtons, "StickButtonDisabled").transform, gm, "ShowNoStikersForStickPopup");
         gm.ContentStickersForStickersTab = Node(stickers, "ContentStickersForStickersTab").transform;
     }
 
@@ -188,7 +190,9 @@ public static class GameScene
         Click(Get<GameObject>(info, "ButtonSendToFriend").transform, info, "OnClickSend");
         Click(Get<GameObject>(info, "ButtonAscFriend").transform, info, "OnClickAsk");
         Click(Get<GameObject>(info, "ButtonSell").transform, info, "OnClickSell");
+        Node<Text>(Get<GameObject>(info, "ButtonSell").transform, "Title");
         Set(info, "MButtonSell", Get<GameObject>(info, "ButtonSell").AddComponent<MenuButton>());
+        Set(Get<MenuButton>(info, "MButtonSell"), "IsShowTitle", true);
         Click(info.transform, "CloseButton", gm, "HideSticketInfoPopup");
 
         SettingsPopup settings = Popup<SettingsPopup>(canvas, "SettingsPopupWdn");
@@ -243,9 +247,11 @@ public static class GameScene
         Click(Get<Button>(gm.MessagePopupWnd, "ButtonOk"), gm, "HideMessagePopup");
         gm.MessagePopupWhithCancelWnd = Popup<MessagePopup>(canvas, "MessagePopupWhithCancelWnd");
         Click(Get<Button>(gm.MessagePopupWhithCancelWnd, "ButtonOk"), gm.MessagePopupWhithCancelWnd, "ClickOk");
+        Click(Get<Button>(gm.MessagePopupWhithCancelWnd, "ButtonOk"), gm, "HideMessagePopupWithCancel");
         Click(gm.MessagePopupWhithCancelWnd.transform, "CancelButton", gm, "HideMessagePopupWithCancel");
         gm.MessagePopupWhithNoWnd = Popup<MessagePopup>(canvas, "MessagePopupWhithNoWnd");
         Click(Get<Button>(gm.MessagePopupWhithNoWnd, "ButtonOk"), gm.MessagePopupWhithNoWnd, "ClickOk");
+        Click(Get<Button>(gm.MessagePopupWhithNoWnd, "ButtonOk"), gm, "HideMessagePopupWithNo");
         Click(gm.MessagePopupWhithNoWnd.transform, "NoButton", gm, "HideMessagePopupWithNo");
 
         gm.SellingStickersClosedPopupWnd = Popup<AnimatePopup>(canvas, "SellingStickersClosedPopupWnd").gameObject;

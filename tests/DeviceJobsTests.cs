@@ -144,9 +144,11 @@ public class DeviceJobsTests : TestGame
         Click(Find("FacebookButton").transform);
         Run(1f);
         Assert.Equal(GameSettings.Instance.FacebookLink, Engine.OpenedUrls.Last());
-        gm.ShowInviteFacebookPopup();
+        Click(Find("InviteButton").transform);
         Assert.Equal("Invite Friends", Title(gm.MessagePopupWnd));
-        gm.ShowNoStikersForStickPopup();
+        Click(Find("StickersButton").transform);
+        Run(2f);
+        Click(Find("StickButtonDisabled").transform);
         Assert.Equal("New Stickers", Title(gm.MessagePopupWnd));
         gm.ShowInternetError();
         Assert.Equal("Oops!", Title(gm.MessagePopupWnd));

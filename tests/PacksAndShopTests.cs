@@ -122,8 +122,13 @@ public class PacksAndShopTests : TestGame
         Assert.True(Container(gm, Stickers.rowIds.Id_beach1).gameObject.activeSelf);
 
         Assert.True(OpenInfo(gm, Stickers.rowIds.Id_beach1));
+        Text label = SellButton(gm).transform.Find("Title").GetComponent<Text>();
+        Assert.True(label.gameObject.activeInHierarchy);
+        Assert.Equal("Sell 5 for\r\n1 Packet", label.text);
         SellAndConfirm(gm);
 
+        Assert.False(gm.MessagePopupWhithCancelWnd.gameObject.activeSelf);
+        Assert.True(gm.MessagePopupWnd.gameObject.activeSelf);
         Assert.Equal("Success!", Title(gm.MessagePopupWnd));
         Assert.Equal("You received a Common Packet", SceneBuilder.Get<Text>(gm.MessagePopupWnd, "Message").text);
         Assert.Equal(3, GameData.Instance.CountCommonPackets);
