@@ -608,7 +608,7 @@ public class GameManager : MonoBehaviour
 
         if (ParseManager.Instance.MoreGames.Count > 0)
         {
-            foreach (MoreGame item in ContentMoreGames.GetComponentsInChildren<MoreGame>())
+            foreach (MoreGame item in ContentMoreGames.GetComponentsInChildren<MoreGame>(true))
             {
                 Pool.Instance.ReturnToPool(item);
             }

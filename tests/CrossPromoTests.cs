@@ -150,16 +150,14 @@ public class CrossPromoTests : TestGame
     }
 
     [Fact]
-    public void OfflineTheKeptItemsAreLoadedAndListenersToldConnectionError()
+    public void OfflineTheItemsKeptByAnEarlierStartAreLoadedAndListenersToldConnectionError()
     {
-        int[] kept = { 5, 1005 };
-        for (int i = 0; i < kept.Length; i++)
-        {
-            CrossPromoGameItem item = new CrossPromoGameItem();
-            item.gamesIDData.gameID = kept[i];
-            item.crossMarketingData.dateUpdate = item.gamesIDData.updatedAt = "";
-            item.SaveData("game_icon_" + i);
-        }
+        Seed((5, "", "id5", 1), (1005, "", "id1005", 2));
+        OpenCrossPromo(StartWithList());
+        Engine.ApplicationQuit();
+        Engine.Reset();
+        ResetStatics();
+        Program.RegisterScenes();
         Application.internetReachability = NetworkReachability.NotReachable;
         ParseManagerMT.RequestResult? result = null;
         Engine.LoadScene("Game");
@@ -168,6 +166,7 @@ public class CrossPromoTests : TestGame
 
         Assert.Equal(ParseManagerMT.RequestResult.CONNECTION_ERROR, result);
         Assert.Equal(5, Assert.Single(ParseManagerMT.instance.GetMTGamesList).gamesIDData.gameID);
+        Assert.Equal(1005, Assert.Single(ParseManagerMT.instance.GetMLPGamesList).gamesIDData.gameID);
         Assert.Single(Icons(UICanvasMainScene.Instance.screenCrossPromo.bottomContentMT));
     }
 }

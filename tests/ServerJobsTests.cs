@@ -197,6 +197,13 @@ public class ServerJobsTests : TestGame
         Assert.Equal(new[] { "Town", "Farm" }, games.Select(g => g.Name.text));
         Click(games[1]);
         Assert.Equal("https://store.test/farm", Engine.OpenedUrls.Last());
+
+        Click(gm.MoreGamesPopupWdn.transform.Find("CloseButton"));
+        Run(1.5f);
+        Assert.False(gm.MoreGamesPopupWdn.activeSelf);
+        Click(Find("FreeGamesButton").transform);
+        RunUntil(() => gm.MoreGamesPopupWdn.activeSelf);
+        Assert.Equal(new[] { "Town", "Farm" }, gm.ContentMoreGames.GetComponentsInChildren<MoreGame>().Select(g => g.Name.text));
     }
 }
 

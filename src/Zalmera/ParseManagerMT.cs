@@ -145,20 +145,18 @@ namespace Zalmera{
 		{
 			lock (persistentDataPath) 
 			{ 
-				// The pattern matches files such as "mtg_game_icon_0.xml".
-				string prefix_pattern = "mtg_" + GetGameItemNamePrefix + "*.xml";
+				// The pattern matches the icons' files of both tabs, such as "mtg_mt_game_icon_0.xml".
+				string prefix_pattern = "mtg_*" + GetGameItemNamePrefix + "*.xml";
 
 				string[] files = Directory.GetFiles(GetLocalDataPath, prefix_pattern); 
 				// The number of files will be in "files.Length"
+				Array.Sort(files);
 
 				_gamesList.Clear ();
 
-				// Only the file count comes from Directory.GetFiles. The names read are rebuilt as
-				// indices 0..Length-1, so a gap in the numbering makes ReadAllText fail on the
-				// missing index.
 				for (int i = 0; i < files.Length; i++) {
-					Debug.Log ("1 " + persistentDataPath + "/mtg_" + GetGameItemNamePrefix + i + ".xml");
-					var save = Utils.Deserialize<Save> (File.ReadAllText (persistentDataPath + "/mtg_" + GetGameItemNamePrefix + i + ".xml"));
+					Debug.Log ("1 " + files[i]);
+					var save = Utils.Deserialize<Save> (File.ReadAllText (files[i]));
 					CrossPromoGameItem a = new CrossPromoGameItem (save);
 					_gamesList.Add (a);
 				}
