@@ -175,6 +175,15 @@ public static class GameScene
         return popup;
     }
 
+    // A message popup whose OK runs the popup's callback, then closes it.
+    private static MessagePopup BuildMessagePopup(GameManager gm, Transform canvas, string name, string hide)
+    {
+        MessagePopup popup = Popup<MessagePopup>(canvas, name);
+        Click(Get<Button>(popup, "ButtonOk"), popup, "ClickOk");
+        Click(Get<Button>(popup, "ButtonOk"), gm, hide);
+        return popup;
+    }
+
     private static void BuildPopups(GameManager gm, IAPManager iap, Transform canvas)
     {
         gm.LoadingScreen = Node(canvas, "LoadingScreen");
@@ -189,10 +198,12 @@ public static class GameScene
         Click(Get<GameObject>(info, "ButtonStick").transform, gm, "TranslateToAlbomPageForSticker");
         Click(Get<GameObject>(info, "ButtonSendToFriend").transform, info, "OnClickSend");
         Click(Get<GameObject>(info, "ButtonAscFriend").transform, info, "OnClickAsk");
-        Click(Get<GameObject>(info, "ButtonSell").transform, info, "OnClickSell");
-        Node<Text>(Get<GameObject>(info, "ButtonSell").transform, "Title");
-        Set(info, "MButtonSell", Get<GameObject>(info, "ButtonSell").AddComponent<MenuButton>());
-        Set(Get<MenuButton>(info, "MButtonSell"), "IsShowTitle", true);
+        Transform sell = Get<GameObject>(info, "ButtonSell").transform;
+        Click(sell, info, "OnClickSell");
+        Node<Text>(sell, "Title");
+        MenuButton sellButton = sell.gameObject.AddComponent<MenuButton>();
+        Set(sellButton, "IsShowTitle", true);
+        Set(info, "MButtonSell", sellButton);
         Click(info.transform, "CloseButton", gm, "HideSticketInfoPopup");
 
         SettingsPopup settings = Popup<SettingsPopup>(canvas, "SettingsPopupWdn");
@@ -242,16 +253,10 @@ public static class GameScene
         Click(Get<Button>(trade, "NoBtn"), trade, "ClickNo");
         Click(Get<Button>(trade, "CloseBtn"), gm, "HideTradeDuplicatedStikersPopup");
 
-        gm.MessagePopupWnd = Popup<MessagePopup>(canvas, "MessagePopupWnd");
-        Click(Get<Button>(gm.MessagePopupWnd, "ButtonOk"), gm.MessagePopupWnd, "ClickOk");
-        Click(Get<Button>(gm.MessagePopupWnd, "ButtonOk"), gm, "HideMessagePopup");
-        gm.MessagePopupWhithCancelWnd = Popup<MessagePopup>(canvas, "MessagePopupWhithCancelWnd");
-        Click(Get<Button>(gm.MessagePopupWhithCancelWnd, "ButtonOk"), gm.MessagePopupWhithCancelWnd, "ClickOk");
-        Click(Get<Button>(gm.MessagePopupWhithCancelWnd, "ButtonOk"), gm, "HideMessagePopupWithCancel");
+        gm.MessagePopupWnd = BuildMessagePopup(gm, canvas, "MessagePopupWnd", "HideMessagePopup");
+        gm.MessagePopupWhithCancelWnd = BuildMessagePopup(gm, canvas, "MessagePopupWhithCancelWnd", "HideMessagePopupWithCancel");
         Click(gm.MessagePopupWhithCancelWnd.transform, "CancelButton", gm, "HideMessagePopupWithCancel");
-        gm.MessagePopupWhithNoWnd = Popup<MessagePopup>(canvas, "MessagePopupWhithNoWnd");
-        Click(Get<Button>(gm.MessagePopupWhithNoWnd, "ButtonOk"), gm.MessagePopupWhithNoWnd, "ClickOk");
-        Click(Get<Button>(gm.MessagePopupWhithNoWnd, "ButtonOk"), gm, "HideMessagePopupWithNo");
+        gm.MessagePopupWhithNoWnd = BuildMessagePopup(gm, canvas, "MessagePopupWhithNoWnd", "HideMessagePopupWithNo");
         Click(gm.MessagePopupWhithNoWnd.transform, "NoButton", gm, "HideMessagePopupWithNo");
 
         gm.SellingStickersClosedPopupWnd = Popup<AnimatePopup>(canvas, "SellingStickersClosedPopupWnd").gameObject;
