@@ -29,9 +29,12 @@ public class ServerJobsTests : TestGame
         }
         Click(SceneBuilder.Get<GameObject>(gm.SticketInfoPopupWdn, "ButtonSendToFriend").transform);
         Button save = SceneBuilder.Get<Button>(gm.SendStickerToGalleryWnd, "SaveBtn");
-        Assert.False(save.interactable);
+        InputField code = SceneBuilder.Get<InputField>(gm.SendStickerToGalleryWnd, "Code");
+        // The server's reply may come during the click or after it: either way the button is
+        // locked exactly while no code is shown.
+        Assert.Equal(code.text != "", save.interactable);
         RunUntil(() => save.interactable);
-        return SceneBuilder.Get<InputField>(gm.SendStickerToGalleryWnd, "Code");
+        return code;
     }
 
     static void CloseSendToGallery(GameManager gm)
