@@ -161,8 +161,9 @@ public class AnimateMenu : MonoBehaviour
 	public void ForceHide()
 	{
 		isToolBarShow = false;
-		// This moves it straight to the hidden position without easing, but any ChangePos already
-		// running keeps on moving it.
+		// This moves it straight to the hidden position without easing, and stops any ChangePos
+		// that is still moving it.
+		StopCoroutine("ChangePos");
 		rt.anchoredPosition3D = HidePos;
 	}
 }

@@ -267,6 +267,8 @@ public class FriendsStickers : MonoBehaviour
 
     private void OnDisable()
     {
+        // A filter animation cut off by closing the panel no longer blocks the toggle.
+        coroutineWork = null;
         foreach (var stick in StickersContainers)
         {
             Pool.Instance.ReturnToPool(stick.Sticker, true);

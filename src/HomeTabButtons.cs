@@ -211,12 +211,13 @@ public partial class HomeTabButtons : MonoBehaviour
     {
       if (i >= FreePackets.Count)
       {
-        // Instantiate copies the template, including its active state, so the move flag is
-        // computed after SetActive below.
+        // Instantiate copies the template, including its active state, so the clone starts
+        // hidden and the move flag below sees it appear.
         FreePackets.Add(Instantiate(FreePacket));
         // Passing false keeps local layout values, so the clone lands under the same UI parent as
         // the template.
         FreePackets[i].transform.SetParent(FreePacket.transform.parent, false);
+        FreePackets[i].gameObject.SetActive(false);
         moveFreePackets.Add(false);
       }
 
@@ -230,6 +231,7 @@ public partial class HomeTabButtons : MonoBehaviour
       {
         CommonPackets.Add(Instantiate(CommonPacket));
         CommonPackets[i].transform.SetParent(CommonPacket.transform.parent, false);
+        CommonPackets[i].gameObject.SetActive(false);
         moveCommonPackets.Add(false);
       }
 
@@ -243,6 +245,7 @@ public partial class HomeTabButtons : MonoBehaviour
       {
         UncommonPackets.Add(Instantiate(UncommonPacket));
         UncommonPackets[i].transform.SetParent(UncommonPacket.transform.parent, false);
+        UncommonPackets[i].gameObject.SetActive(false);
         moveUncommonPackets.Add(false);
       }
 
@@ -256,6 +259,7 @@ public partial class HomeTabButtons : MonoBehaviour
       {
         RarePackets.Add(Instantiate(RarePacket));
         RarePackets[i].transform.SetParent(RarePacket.transform.parent, false);
+        RarePackets[i].gameObject.SetActive(false);
         moveRarePackets.Add(false);
       }
 

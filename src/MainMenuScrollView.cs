@@ -97,7 +97,7 @@ public class MainMenuScrollView : MonoBehaviour
   /// <summary>
   /// Последняя позиция, при окончании скролинга мышью
   /// </summary>
-  Vector2 lastValueScroll;
+  Vector2 lastValueScroll = new Vector2(-1, -1);
   /// <summary>
   /// Значение перед скроллером
   /// </summary>
@@ -115,6 +115,8 @@ public class MainMenuScrollView : MonoBehaviour
       // x of -1 marks that no drag value was captured since the last release.
       if (!value && lastValueScroll.x != -1)
       {
+        // Overscroll past either end counts as the end itself, so it never turns past a page.
+        lastValueScroll.x = Mathf.Clamp01(lastValueScroll.x);
         // A drag over 0.1 of the normalized width turns the page; smaller drags snap back to the
         // nearest stable point.
         if (valueBeforeScrole > lastValueScroll.x && valueBeforeScrole - lastValueScroll.x > 0.1f)
@@ -203,13 +205,13 @@ public class MainMenuScrollView : MonoBehaviour
       if (curPage == 0)
       {
         // At the first page the view shows pages 0 to 2 at position 0; at the last it shows the
-        // final three at position 1. This needs at least three pages.
-        pages[2].gameObject.SetActive(true);
+        // final three at position 1, or both pages when there are only two.
+        pages[Mathf.Min(2, pages.Length - 1)].gameObject.SetActive(true);
         listScrollView.horizontalNormalizedPosition = stablePoint[0];
       }
       else if (curPage == pages.Length - 1)
       {
-        pages[pages.Length - 3].gameObject.SetActive(true);
+        pages[Mathf.Max(pages.Length - 3, 0)].gameObject.SetActive(true);
         listScrollView.horizontalNormalizedPosition = stablePoint[2];
       }
       else
@@ -284,6 +286,10 @@ public class MainMenuScrollView : MonoBehaviour
     if (buttonRight != null)
       buttonRight.onClick.RemoveListener(MoveNext);
     listScrollView.onValueChanged.RemoveListener(OnScrollValueChanged);
+    // A page tween cut off here leaves no pending target, so input works when the view is back.
+    StopCoroutine("moveNewPos");
+    newPos = -1;
+    active = false;
   }
   #endregion
 
@@ -519,6 +525,8 @@ public class MainMenuScrollView : MonoBehaviour
     if (curPage != 0)
     {
       StopCoroutine("moveNewPos");
+      newPos = -1;
+      active = false;
       // Jumps without a tween, then rebuilds the page window for page 0.
       listScrollView.horizontalNormalizedPosition = 0;
       curPage = 0;

@@ -175,12 +175,12 @@ public class MainMenuScrolling : MonoBehaviour
     }
 
     /// <summary>
-    /// Ignored while a transition runs; the target page is enabled first so it is visible as it
-    /// slides in.
+    /// Ignored while a transition runs or for the page already shown; the target page is enabled
+    /// first so it is visible as it slides in.
     /// </summary>
     public void ForceNumberSlide(int numberSlide)
     {
-        if (active)
+        if (active || numberSlide == currentSlide)
             return;
         active = true;
         elements[numberSlide].gameObject.SetActive(true);

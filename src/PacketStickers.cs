@@ -27,7 +27,9 @@ public class PacketStickers : MonoBehaviour
     {
         // Drawn above its siblings while it moves.
         transform.SetAsLastSibling();
-        StartCoroutine(CoroutineSelfDisable());
+        // A second tap during the flight restarts it, so the pack opens once.
+        StopCoroutine("CoroutineSelfDisable");
+        StartCoroutine("CoroutineSelfDisable");
         SoundManager.Instance.PlayGrabStickerPack(1f);
     }
 }

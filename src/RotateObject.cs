@@ -26,7 +26,7 @@ public class RotateObject : MonoBehaviour
     private IEnumerator ChangeAngleValue(float start, float end)
     {
         float time = 0;
-        float distance = start - end;
+        float distance = end - start;
 
         Vector3 curAngle = rt.localEulerAngles;
 

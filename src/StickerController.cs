@@ -198,7 +198,10 @@ public class StickerController : MonoBehaviour, IBeginDragHandler, IDragHandler,
         set
         {
             isFluctuation = value;
-            fs.enabled = value;
+            if (fs)
+            {
+                fs.enabled = value;
+            }
         }
     }
 
@@ -306,7 +309,10 @@ public class StickerController : MonoBehaviour, IBeginDragHandler, IDragHandler,
 				StartCoroutine(CoroutineLanding());
                 SoundManager.Instance.PlayStickSticker(1f);
                 IsFluctuation = false;
-                fs.StopAnimation();
+                if (fs)
+                {
+                    fs.StopAnimation();
+                }
             }
 			else
 			{

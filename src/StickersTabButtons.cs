@@ -99,5 +99,5 @@ public class StickersTabButtons : MonoBehaviour
 
 	public bool IsActiveStick { get { return !StickButton.interactable; } }
 
-	public bool IsActiveSell { get { return !SellButton.interactable; } }
+	public bool IsActiveSell { get { return !SellButton.interactable && !IsActiveAll && !IsActiveStick; } }
 }

@@ -205,7 +205,7 @@ public class TradeStickers : MonoBehaviour
 	IEnumerator CoroutineOk()
 	{
 		Thanks.SetActive(true);
-		OkBtn.interactable = false;
+		OkBtn.interactable = NoBtn.interactable = false;
 		CloseBtn.interactable = false;
 			
 		// This is the message on screen, because InitNext has already moved the index past it.
@@ -227,7 +227,7 @@ public class TradeStickers : MonoBehaviour
 		yield return new WaitForSeconds(WAIT_TIME + 0.1f);
 
 		Thanks.SetActive(false);
-		OkBtn.interactable = true;
+		OkBtn.interactable = NoBtn.interactable = true;
 		CloseBtn.interactable = true;
 	}
 
@@ -235,14 +235,14 @@ public class TradeStickers : MonoBehaviour
 	{
 		Sorry.SetActive(true);
 		CloseBtn.interactable = false;
-		NoBtn.interactable = false;
+		NoBtn.interactable = OkBtn.interactable = false;
 
 		RemoveFromList();
 		
 		yield return new WaitForSeconds(WAIT_TIME + 0.1f);
 
 		Sorry.SetActive(false);
-		NoBtn.interactable = true;
+		NoBtn.interactable = OkBtn.interactable = true;
 		CloseBtn.interactable = true;
 	}
 

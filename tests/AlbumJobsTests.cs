@@ -67,6 +67,18 @@ public class AlbumJobsTests : TestGame
     }
 
     [Fact]
+    public void APackGivenBeyondTheShownOnesFliesIn()
+    {
+        GameManager gm = StartWithFirstPacks();
+        GameData.Instance.NewPacket(TypeStickers.rowIds.Id_Common, 1, false);
+        gm.UpdateHomeButtons();
+        Run(2f);
+        List<MoveObject> packs = Packs(gm, "CommonPackets");
+        Assert.Equal(3, packs.Count);
+        Assert.NotEqual(packs[0].Content.position, packs[2].Content.position);
+    }
+
+    [Fact]
     public void EachPackTypeOpensAndTheFifthPackAsksForARating()
     {
         GameManager gm = StartWithFirstPacks();
@@ -180,6 +192,29 @@ public class AlbumJobsTests : TestGame
     }
 
     [Fact]
+    public void AStickerWithoutItsWobbleGluesToo()
+    {
+        Engine.RegisterScene("Game", () =>
+        {
+            GameScene.Build();
+            Pool pool = Object.FindObjectOfType<Pool>();
+            GameObject bare = SceneBuilder.Node(pool.PrefabStickerController.transform.parent, "StickerController");
+            bare.AddComponent<Image>();
+            bare.AddComponent<Shadow>();
+            SceneBuilder.Node<Text>(bare.transform, "Number");
+            pool.PrefabStickerController = bare.AddComponent<StickerController>();
+        });
+        SavedGame(new Stickers.rowIds[0], Stickers.rowIds.Id_beauty1);
+        GameManager gm = StartWithFirstPacks();
+        Click(Find("AlbumButton").transform);
+        Run(1f);
+
+        Drag(gm.availableStickers[Stickers.rowIds.Id_beauty1], gm.GetPlacementSticker(Stickers.rowIds.Id_beauty1).transform.position);
+        Assert.Equal("1/183 Stickers", gm.CountStickers.text);
+        Assert.False(gm.GetPlacementSticker(Stickers.rowIds.Id_beauty1).IsTemplate);
+    }
+
+    [Fact]
     public void GluingAllWithNoPacksLeftGivesTwoCommonPacks()
     {
         SavedGame(new Stickers.rowIds[0], Stickers.rowIds.Id_beauty1);
@@ -222,8 +257,14 @@ public class AlbumJobsTests : TestGame
         Text counter = SceneBuilder.Get<Text>(gm.ToolBar, "countPage");
         PageController[] pages = gm.ContentPages.GetComponentsInChildren<PageController>(true);
         ScrollRect scroll = SceneBuilder.Get<ScrollRect>(gm.AlbumPageScrollView, "listScrollView");
+        UnityEngine.EventSystems.EventTrigger finger = scroll.GetComponent<UnityEngine.EventSystems.EventTrigger>();
 
         Click(SceneBuilder.Get<Button>(gm.AlbumPageScrollView, "buttonRight"));
+        Run(1.5f);
+        Assert.Equal("2/21", counter.text);
+        // A tap on the pages with no drag turns none.
+        finger.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        finger.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
         Run(1.5f);
         Assert.Equal("2/21", counter.text);
         Click(SceneBuilder.Get<Button>(gm.AlbumPageScrollView, "buttonRight"));
@@ -232,7 +273,6 @@ public class AlbumJobsTests : TestGame
         Run(1.5f);
         Assert.Equal("2/21", counter.text);
 
-        UnityEngine.EventSystems.EventTrigger finger = scroll.GetComponent<UnityEngine.EventSystems.EventTrigger>();
         finger.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
         scroll.horizontalNormalizedPosition += 0.3f;
         finger.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
@@ -243,7 +283,10 @@ public class AlbumJobsTests : TestGame
         GameObject toolbarContent = SceneBuilder.Get<Transform>(gm.ToolBar, "Content").gameObject;
         Assert.False(toolbarContent.activeSelf);
         Click(gm.ToolBar.transform.Find("ShowHideButton"));
-        Run(1f);
+        Run(0.5f);
+        // The arrow turns forwards through its 180 degrees.
+        Assert.InRange(SceneBuilder.Get<RotateObject>(gm.ToolBar, "arrowRotate").transform.localEulerAngles.z, 1f, 179f);
+        Run(0.5f);
         Assert.True(toolbarContent.activeSelf);
         ToolBarButton hotel = gm.ToolBar.GetButtons()[12];
         Assert.True(hotel.transform.Find("HaveStickers").gameObject.activeSelf);
@@ -255,6 +298,58 @@ public class AlbumJobsTests : TestGame
         Assert.True(pages[12].gameObject.activeSelf);
         Assert.False(pages[2].gameObject.activeSelf);
         Assert.False(toolbarContent.activeSelf);
+    }
+
+    [Fact]
+    public void AlbumStaysBrowsableAfterCutTurnsOverscrollAndOnTwoPages()
+    {
+        GameManager gm = StartWithFirstPacks();
+        Click(Find("AlbumButton").transform);
+        Run(1f);
+        Text counter = SceneBuilder.Get<Text>(gm.ToolBar, "countPage");
+        Button right = SceneBuilder.Get<Button>(gm.AlbumPageScrollView, "buttonRight");
+        // The tab already shown is shown again, not hidden.
+        gm.MainMenuPages.ForceNumberSlide(1);
+        Run(1.5f);
+        Assert.True(gm.AlbumPageScrollView.gameObject.activeInHierarchy);
+
+        // A turn cut short by a jump to the first page, then by the album being hidden.
+        Click(right);
+        Run(0.3f);
+        gm.AlbumPageScrollView.SetFirstElement();
+        Run(1.5f);
+        Click(right);
+        Run(1.5f);
+        Assert.Equal("2/21", counter.text);
+        Click(right);
+        Run(0.3f);
+        gm.AlbumPageScrollView.gameObject.SetActive(false);
+        gm.AlbumPageScrollView.gameObject.SetActive(true);
+        Click(right);
+        Run(1.5f);
+        Assert.Equal("4/21", counter.text);
+
+        // A swipe past the end of the last page stays on it.
+        gm.ChangeCurrentPageInPages(20);
+        Run(1.5f);
+        ScrollRect scroll = SceneBuilder.Get<ScrollRect>(gm.AlbumPageScrollView, "listScrollView");
+        UnityEngine.EventSystems.EventTrigger finger = scroll.GetComponent<UnityEngine.EventSystems.EventTrigger>();
+        finger.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        scroll.horizontalNormalizedPosition += 0.3f;
+        finger.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        Run(1.5f);
+        Assert.Equal("21/21", counter.text);
+        Assert.False(right.interactable);
+
+        // An album of two pages starts on the first with the way on open.
+        gm.AlbumPageScrollView.SetFirstElement();
+        foreach (PageController page in gm.ContentPages.GetComponentsInChildren<PageController>(true).Skip(2))
+        {
+            Object.Destroy(page.gameObject);
+        }
+        Run(0.1f);
+        gm.AlbumPageScrollView.ReInit();
+        Assert.True(right.interactable);
     }
 
     private static List<Stickers.rowIds> ShownInStickersTab(GameManager gm)

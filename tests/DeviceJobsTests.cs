@@ -213,6 +213,14 @@ public class DeviceJobsTests : TestGame
         Click(SceneBuilder.Get<Button>(trade, "OkBtn"));
         Assert.Equal(before + 2, GameData.Instance.StickersAvailable[Stickers.rowIds.Id_beach2].Count);
         Assert.Empty(forTrade["friend1"]);
+
+        // No, then Ok while the answer shows: one message, one entry removed.
+        Run(1.5f);
+        List<object> asked = new List<object> { "Id_beach1", "Id_beach3" };
+        trade.Init(new Dictionary<string, IList<object>>(), new Dictionary<string, IList<object>> { ["friend2"] = asked });
+        Click(SceneBuilder.Get<Button>(trade, "NoBtn"));
+        Click(SceneBuilder.Get<Button>(trade, "OkBtn"));
+        Assert.Equal(new List<object> { "Id_beach3" }, asked);
     }
 
     [Fact]
@@ -227,5 +235,13 @@ public class DeviceJobsTests : TestGame
         Click(me);
         Run(1f);
         Assert.True(gm.SettingsPopupWdn.gameObject.activeSelf);
+
+        // A friend's row asks that friend by name.
+        SceneBuilder.Set(gm, "selectedSticker", gm.GetPlacementSticker(Stickers.rowIds.Id_beach1));
+        me.IsMy = false;
+        me.IsAsk = true;
+        me.Name.text = "Anna";
+        Click(me);
+        Assert.Contains("Asking Anna for 1x", SceneBuilder.Get<Text>(gm.MessagePopupWnd, "Message").text);
     }
 }
