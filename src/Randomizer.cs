@@ -88,7 +88,7 @@ public class Randomizer  {
 	/// </summary>
 	public int getSemi(){
 		int buffer = randomNr(min, max);
-		if(_lastNumber != -999999){
+		if(_lastNumber != -999999 && min != max){
 			while(buffer == _lastNumber){
 				buffer = randomNr(min, max);
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -168,5 +169,70 @@ public class CrossPromoTests : TestGame
         Assert.Equal(5, Assert.Single(ParseManagerMT.instance.GetMTGamesList).gamesIDData.gameID);
         Assert.Equal(1005, Assert.Single(ParseManagerMT.instance.GetMLPGamesList).gamesIDData.gameID);
         Assert.Single(Icons(UICanvasMainScene.Instance.screenCrossPromo.bottomContentMT));
+    }
+
+    [Fact]
+    public void AnExistingPlayersGamesRowIsUpdatedAtTheStart()
+    {
+        Seed((5, "", "id5", 1));
+        string file = Environment.GetEnvironmentVariable("PARSE_SERVER_DATA");
+        JObject data = JObject.Parse(File.ReadAllText(file));
+        ((JArray)data["games"]).Add(new JObject { ["user_id"] = SystemInfo.deviceUniqueIdentifier, ["game_id"] = 0, ["os"] = "old" });
+        File.WriteAllText(file, data.ToString());
+
+        StartWithList();
+        RunUntil(() => (string)ServerRows("games").Single(r => (int)r["game_id"] == 0)["os"] == "Android", 5f);
+    }
+
+    [Fact]
+    public void EachCompletionRunsOneIconLoopAndANewOneStopsTheLastOne()
+    {
+        Seed((5, "", "id5", 1), (6, "", "id6", 2));
+        StartWithList();
+        UIScreenCrossPromo screen = UICanvasMainScene.Instance.screenCrossPromo;
+        bool done = false;
+        ParseManagerMT.instance.OnCompleteAllRequests += r => done = true;
+        UICanvasMainScene.Instance.Initialize();
+        RunUntil(() => done);
+        Run(1f);
+        Assert.Equal(2, Icons(screen.bottomContentMT).Length);
+
+        // Two completions in one frame: the first loop is stopped after it took the first icon.
+        screen.Reset();
+        ParseManagerMT.instance.OnCompleteAllRequests(ParseManagerMT.RequestResult.NO_EXCEPTION);
+        ParseManagerMT.instance.OnCompleteAllRequests(ParseManagerMT.RequestResult.NO_EXCEPTION);
+        Run(1f);
+        Assert.Equal(3, Icons(screen.bottomContentMT).Length);
+    }
+
+    [Fact]
+    public void AnIconsResetOrNewShowStopsTheDownloadStillRunning()
+    {
+        Seed((5, "", "id5", 1));
+        OpenCrossPromo(StartWithList());
+        Run(1f);
+        UIIconCrossPromo icon = Icons(UICanvasMainScene.Instance.screenCrossPromo.bottomContentMT)[0];
+        CrossPromoGameItem item = ParseManagerMT.instance.GetMTGamesList[0];
+        CrossPromoGameItem moved = new CrossPromoGameItem { crossMarketingData = item.crossMarketingData, gamesIDData = item.gamesIDData };
+        moved.crossMarketingData.serverIconURL = "file://" + DataPath + "/moved.png";
+        moved.crossMarketingData.updatedAt = "later";
+        foreach (Action stop in new Action[] { icon.Reset, () => icon.Show(moved) })
+        {
+            icon.Reset();
+            icon.Show(item);
+            Engine.Step(0.1f);
+            stop();
+            Run(1f);
+            Assert.Same(icon.defaultImg, icon.imgIcon.sprite);
+        }
+    }
+
+    [Fact]
+    public void GateRandomizerOfOneValueDrawsItAgain()
+    {
+        Randomizer one = new Randomizer(4, 4);
+        Task<int> second = Task.Run(() => { one.getSemi(); return one.getSemi(); });
+        Assert.True(second.Wait(5000));
+        Assert.Equal(4, second.Result);
     }
 }

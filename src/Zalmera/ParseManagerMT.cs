@@ -148,7 +148,7 @@ namespace Zalmera{
 				// The pattern matches the icons' files of both tabs, such as "mtg_mt_game_icon_0.xml".
 				string prefix_pattern = "mtg_*" + GetGameItemNamePrefix + "*.xml";
 
-				string[] files = Directory.GetFiles(GetLocalDataPath, prefix_pattern); 
+				string[] files = Directory.GetFiles(persistentDataPath, prefix_pattern); 
 				// The number of files will be in "files.Length"
 				Array.Sort(files);
 
@@ -378,6 +378,10 @@ namespace Zalmera{
 
 							if(counterRequested <= 3)
 							{
+								if (userIsRegistered)
+								{
+									EventsManager.instance.QueueEvent(new Action(()=>POST_UpdateUser()));
+								}
 								EventsManager.instance.QueueEvent(new Action(()=>GET_CrossMarketingItems()));
 							}
 							else

@@ -39,10 +39,8 @@ namespace Zalmera
         {
             Debug.Log("### MAIN CANVAS: Start initilization...");
 
-            // StopCoroutine with a fresh enumerator matches no running routine, so calling
-            // Initialize twice can run YStart twice.
-            StopCoroutine(YStart());
-            StartCoroutine(YStart());
+            StopCoroutine("YStart");
+            StartCoroutine("YStart");
         }
 
         public void ShowScreen(UIScreen.Type type)
@@ -134,8 +132,6 @@ namespace Zalmera
                 item.Hide();
             }
 
-            // YStart adds this same handler again, so after Initialize each completion runs it
-            // twice and starts both icon coroutines twice.
             Singleton<ParseManagerMT>.instance.OnCompleteAllRequests += HandleCompleteAllRequests;
         }
 
@@ -232,6 +228,7 @@ namespace Zalmera
             // touched.
             yield return null;
 
+            Singleton<ParseManagerMT>.instance.OnCompleteAllRequests -= HandleCompleteAllRequests;
             Singleton<ParseManagerMT>.instance.OnCompleteAllRequests += HandleCompleteAllRequests;
             Reset(this);
         }
@@ -292,13 +289,11 @@ namespace Zalmera
         {
             Debug.Log("### MAIN CANVAS: result - " + result);
 
-            // Stop with a new enumerator does not halt an earlier run, so overlapping completions
-            // can run these loops side by side.
-            StopCoroutine(YInstantiateMTCrossPromoIcons());
-            StartCoroutine(YInstantiateMTCrossPromoIcons());
+            StopCoroutine("YInstantiateMTCrossPromoIcons");
+            StartCoroutine("YInstantiateMTCrossPromoIcons");
 
-            StopCoroutine(YInstantiateMLPCrossPromoIcons());
-            StartCoroutine(YInstantiateMLPCrossPromoIcons());
+            StopCoroutine("YInstantiateMLPCrossPromoIcons");
+            StartCoroutine("YInstantiateMLPCrossPromoIcons");
         }
     }
 }

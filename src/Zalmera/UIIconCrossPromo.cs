@@ -111,7 +111,8 @@ public class UIIconCrossPromo : UIClickable
 	public void Reset()
 	{
 		imgIcon.sprite = defaultImg;
-		StopCoroutine(YRequest());
+		StopCoroutine("YRequest");
+		loader.Hide();
 		if (requestedSprite != null)
 		{
 			Destroy(requestedSprite);
@@ -154,8 +155,8 @@ public class UIIconCrossPromo : UIClickable
 	}
 	private void Request()
 	{
-		StopCoroutine(YRequest());
-		StartCoroutine(YRequest());
+		StopCoroutine("YRequest");
+		StartCoroutine("YRequest");
 	}
 	private bool localRequest = false ;
 	private IEnumerator YRequest()
