@@ -125,17 +125,19 @@ namespace Zalmera
 			imgBanner.sprite = null;
 			// Alpha 0 hides the image while leaving the Image component enabled.
 			imgBanner.color = new Color(1f,1f,1f,0f);
-			StopCoroutine(YRequest());
+			StopCoroutine("YRequest");
+			loader.Hide();
 
 			if (requestedSprite != null)
 			{
+				Destroy(requestedSprite.texture);
 				Destroy(requestedSprite);
 			}
 		}
 		private void Request()
 		{
-			StopCoroutine(YRequest());
-			StartCoroutine(YRequest());
+			StopCoroutine("YRequest");
+			StartCoroutine("YRequest");
 		}
 		private bool localRequest = false;
 		private IEnumerator YRequest()
@@ -169,6 +171,11 @@ namespace Zalmera
 				yield return www;
 				if (www.error == null)
 				{
+					if (requestedSprite != null)
+					{
+						Destroy(requestedSprite.texture);
+						Destroy(requestedSprite);
+					}
 					// Pivot is at the bottom-left, with one pixel per unit.
 					requestedSprite = Sprite.Create (www.texture, new Rect (0.0f, 0.0f, www.texture.width, www.texture.height), new Vector2 (0.0f, 0.0f), 1f);
 					requestedSprite.name = "" + DataRef.crossMarketingData.gameID + uniqueID;
@@ -187,6 +194,7 @@ namespace Zalmera
 					}
 					Visibility = true;
 				}
+				www.Dispose();
 			}
 			// Reached on success, on error and when no URL was set.
 			loader.Hide();

@@ -115,6 +115,7 @@ public class UIIconCrossPromo : UIClickable
 		loader.Hide();
 		if (requestedSprite != null)
 		{
+			Destroy(requestedSprite.texture);
 			Destroy(requestedSprite);
 		}
 	}
@@ -183,6 +184,11 @@ public class UIIconCrossPromo : UIClickable
 			yield return www;
 			if (www.error == null)
 			{
+				if (requestedSprite != null)
+				{
+					Destroy(requestedSprite.texture);
+					Destroy(requestedSprite);
+				}
 				requestedSprite = Sprite.Create (www.texture, new Rect (0.0f, 0.0f, www.texture.width, www.texture.height), new Vector2 (0.0f, 0.0f), 1f);
 				requestedSprite.name = "" + DataRef.crossMarketingData.gameID + uniqueID;
 				imgIcon.sprite = requestedSprite;
@@ -192,6 +198,7 @@ public class UIIconCrossPromo : UIClickable
 				//SAVE STUFF TO PHONE
 				Visibility = true;
 			}
+			www.Dispose();
 		}
 		loader.Hide();
 		Debug.Log("CP ICON " + gameObject.name + " " + downloadURL);

@@ -25,6 +25,7 @@ namespace Zalmera
 		public void Show()
 		{
 			gameObject.SetActive(true);
+			StopAllCoroutines();
 			StartCoroutine(Animate());
 		}
 

@@ -84,9 +84,9 @@ namespace Zalmera
 			
 			int nrButtons = crossPromoButtons.Length;
 			
-			// Rows are icons divided by columns, plus one. With 3 columns, both 6 icons and 7
-			// icons give 3 rows.
-			int nrRows = (nrButtons / GetGridLayout.constraintCount) + 1;
+			// Rows are icons divided by columns, rounded up. With 3 columns, 6 icons give 2 rows
+			// and 7 icons give 3 rows.
+			int nrRows = (nrButtons + GetGridLayout.constraintCount - 1) / GetGridLayout.constraintCount;
 			
 			float icondimension = 350;
 			// Each row adds 350 plus the vertical spacing. For example, 3 rows with spacing 20
