@@ -220,7 +220,7 @@ namespace Zalmera{
 			LoadLocalData();
 			if (_gamesList.Count > 0 && OnCompleteAllRequests != null)
 			{
-				OnCompleteAllRequests(RequestResult.SERVER_ERROR);
+				EventsManager.instance.QueueEvent(new Action(()=>OnCompleteAllRequests(RequestResult.SERVER_ERROR)));
 			}
 		}
 
