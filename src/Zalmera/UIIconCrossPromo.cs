@@ -111,9 +111,11 @@ public class UIIconCrossPromo : UIClickable
 	public void Reset()
 	{
 		imgIcon.sprite = defaultImg;
-		StopCoroutine(YRequest());
+		StopCoroutine("YRequest");
+		loader.Hide();
 		if (requestedSprite != null)
 		{
+			Destroy(requestedSprite.texture);
 			Destroy(requestedSprite);
 		}
 	}
@@ -154,8 +156,8 @@ public class UIIconCrossPromo : UIClickable
 	}
 	private void Request()
 	{
-		StopCoroutine(YRequest());
-		StartCoroutine(YRequest());
+		StopCoroutine("YRequest");
+		StartCoroutine("YRequest");
 	}
 	private bool localRequest = false ;
 	private IEnumerator YRequest()
@@ -182,6 +184,11 @@ public class UIIconCrossPromo : UIClickable
 			yield return www;
 			if (www.error == null)
 			{
+				if (requestedSprite != null)
+				{
+					Destroy(requestedSprite.texture);
+					Destroy(requestedSprite);
+				}
 				requestedSprite = Sprite.Create (www.texture, new Rect (0.0f, 0.0f, www.texture.width, www.texture.height), new Vector2 (0.0f, 0.0f), 1f);
 				requestedSprite.name = "" + DataRef.crossMarketingData.gameID + uniqueID;
 				imgIcon.sprite = requestedSprite;
@@ -191,6 +198,7 @@ public class UIIconCrossPromo : UIClickable
 				//SAVE STUFF TO PHONE
 				Visibility = true;
 			}
+			www.Dispose();
 		}
 		loader.Hide();
 		Debug.Log("CP ICON " + gameObject.name + " " + downloadURL);
