@@ -25,8 +25,8 @@ public class ParseErrorHandler
 	}
 
 	/// <summary>
-	/// Only the flattened aggregate path returns a real code. Every other path logs and returns -1,
-	/// which matches no handled case.
+	/// The inner Parse exception, or the first of a flattened aggregate, gives the code. Every other
+	/// path logs and returns -1, which matches no handled case.
 	/// </summary>
 	public static ParseException.ErrorCode PrintError(Exception e)
 	{
@@ -34,7 +34,9 @@ public class ParseErrorHandler
 		{
 			if (e.InnerException != null)
 			{
-				UnityEngine.Debug.Log("(InnerException)Parse error = [" + (e.InnerException as ParseException).Code + "] " + e.Message);
+				ParseException.ErrorCode code = e.InnerException is ParseException ? (e.InnerException as ParseException).Code : (ParseException.ErrorCode)(-1);
+				UnityEngine.Debug.Log("(InnerException)Parse error = [" + code + "] " + e.Message);
+				return code;
 			}
 			else if(e as ParseAggregateException != null)
 			{

@@ -51,11 +51,14 @@ public class ServiceTests : TestGame
         try
         {
             ParseErrorHandler.HandleParseError(task.Exception);
+            ParseErrorHandler.HandleParseError(new AggregateException(new System.Net.Http.HttpRequestException("Network is unreachable")));
         }
         finally
         {
             Application.logMessageReceived -= listen;
         }
         Assert.Contains(log, line => line.Contains("[" + ParseException.ErrorCode.ScriptFailed + "]"));
+        Assert.Contains(log, line => line.Contains("Network is unreachable"));
+        Assert.Equal(ParseException.ErrorCode.ScriptFailed, ParseErrorHandler.PrintError(task.Exception));
     }
 }
