@@ -6,7 +6,7 @@ using System.Net.Sockets;
 public static class NTPTime
 {
 	/// <summary>
-	/// Returns UTC from the server, or DateTime.Now if anything throws.
+	/// Returns UTC from the server, or DateTime.UtcNow if anything throws.
 	/// </summary>
 	public static DateTime NetworkTime()
 	{
@@ -47,7 +47,7 @@ public static class NTPTime
 		catch(System.Exception e)
         {
             Debug.Log("Something went wrong... " + e);
-            return DateTime.Now;
+            return DateTime.UtcNow;
         }
 	}
 
