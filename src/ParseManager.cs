@@ -616,12 +616,13 @@ public class ParseManager : MonoBehaviour
         {
             if (!t.IsFaulted && !t.IsCanceled)
             {
-                moreGames.Clear();
+                List<MoreGameInfo> games = new List<MoreGameInfo>();
 
                 foreach (ParseObject row in t.Result)
                 {                    MoreGameInfo info = new MoreGameInfo((string)row[FIELD_NAME], (string)row[FIELD_LINK_PICTURE], (string)row[FIELD_LINK_INSTALL]);
-                    moreGames.Add(info);
+                    games.Add(info);
                 }
+                moreGames = games;
 
                 IsSuccessLastGetMoreGames = true;
             }
@@ -665,7 +666,8 @@ public class ParseManager : MonoBehaviour
         if (task.IsCanceled || task.IsFaulted)
         {
             Debug.Log("Error execute cloud function!");
-            callBack(string.Empty);
+            if (callBack != null)
+                callBack(string.Empty);
             ParseErrorHandler.HandleParseError(task.Exception);
             GameManager.Instance.ShowInternetError();
         }
@@ -702,7 +704,8 @@ public class ParseManager : MonoBehaviour
         if (task.IsCanceled || task.IsFaulted)
         {
             Debug.Log("Error execute cloud function!");
-            callBack(string.Empty);
+            if (callBack != null)
+                callBack(string.Empty);
             ParseErrorHandler.HandleParseError(task.Exception);
             GameManager.Instance.ShowInternetError();
         }
