@@ -65,6 +65,9 @@ public class UnityAdsHandler : MonoBehaviour
 
     public void ShowRewardedVideo(Action<bool> finishCallback = null)
     {
+        if (!Kidoz.getIsRewardedLoaded())
+            return;
+
         callBackRewardedVideo = finishCallback;
 
         // Mute sounds before Ads show, because UnityAds pauses sounds by itself...
@@ -80,6 +83,9 @@ public class UnityAdsHandler : MonoBehaviour
 
     public void ShowInterstitial(Action<bool> finishCallback = null)
     {
+        if (!Kidoz.getIsInterstitialLoaded())
+            return;
+
         callBackInterstitial = finishCallback;
 
         // Mute sounds before Ads show, because UnityAds pauses sounds by itself...
