@@ -578,7 +578,13 @@ public class GameManager : MonoBehaviour
         WWW www = new WWW(mgi.LinkPicture);
         yield return www;
 
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            www.Dispose();
+            yield break;
+        }
         mgi.SpritePicture = Sprite.Create(www.texture, new Rect(0.0f, 0.0f, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+        www.Dispose();
         if(img != null)
             img.sprite = mgi.SpritePicture;
     }
