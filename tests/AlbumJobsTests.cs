@@ -247,6 +247,17 @@ public class AlbumJobsTests : TestGame
         Assert.True(Find("ContenForFullAlbum").activeSelf);
     }
 
+    // A finger on the album pages drags them by the given part of the strip and lets go.
+    private static void Swipe(GameManager gm, float by)
+    {
+        ScrollRect scroll = SceneBuilder.Get<ScrollRect>(gm.AlbumPageScrollView, "listScrollView");
+        UnityEngine.EventSystems.EventTrigger finger = scroll.GetComponent<UnityEngine.EventSystems.EventTrigger>();
+        finger.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        scroll.horizontalNormalizedPosition += by;
+        finger.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        Run(1.5f);
+    }
+
     [Fact]
     public void BrowsingTheAlbumTurnsPagesAndFlagsPagesToGlue()
     {
@@ -256,16 +267,12 @@ public class AlbumJobsTests : TestGame
         Run(1f);
         Text counter = SceneBuilder.Get<Text>(gm.ToolBar, "countPage");
         PageController[] pages = gm.ContentPages.GetComponentsInChildren<PageController>(true);
-        ScrollRect scroll = SceneBuilder.Get<ScrollRect>(gm.AlbumPageScrollView, "listScrollView");
-        UnityEngine.EventSystems.EventTrigger finger = scroll.GetComponent<UnityEngine.EventSystems.EventTrigger>();
 
         Click(SceneBuilder.Get<Button>(gm.AlbumPageScrollView, "buttonRight"));
         Run(1.5f);
         Assert.Equal("2/21", counter.text);
         // A tap on the pages with no drag turns none.
-        finger.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
-        finger.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
-        Run(1.5f);
+        Swipe(gm, 0f);
         Assert.Equal("2/21", counter.text);
         Click(SceneBuilder.Get<Button>(gm.AlbumPageScrollView, "buttonRight"));
         Run(1.5f);
@@ -273,10 +280,7 @@ public class AlbumJobsTests : TestGame
         Run(1.5f);
         Assert.Equal("2/21", counter.text);
 
-        finger.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
-        scroll.horizontalNormalizedPosition += 0.3f;
-        finger.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
-        Run(1.5f);
+        Swipe(gm, 0.3f);
         Assert.Equal("3/21", counter.text);
         Assert.True(pages[2].gameObject.activeSelf);
 
@@ -332,12 +336,7 @@ public class AlbumJobsTests : TestGame
         // A swipe past the end of the last page stays on it.
         gm.ChangeCurrentPageInPages(20);
         Run(1.5f);
-        ScrollRect scroll = SceneBuilder.Get<ScrollRect>(gm.AlbumPageScrollView, "listScrollView");
-        UnityEngine.EventSystems.EventTrigger finger = scroll.GetComponent<UnityEngine.EventSystems.EventTrigger>();
-        finger.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
-        scroll.horizontalNormalizedPosition += 0.3f;
-        finger.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
-        Run(1.5f);
+        Swipe(gm, 0.3f);
         Assert.Equal("21/21", counter.text);
         Assert.False(right.interactable);
 
