@@ -432,12 +432,11 @@ public partial class HomeTabButtons : MonoBehaviour
 
           GenerateStartEndPositionForPackets(out start, out end);
 
-          // The angle is set on the template RectTransform, not on the item being moved.
-          Vector3 angle = rtFree.localEulerAngles;
+          Vector3 angle = item.transform.localEulerAngles;
           // Tilt is 90 minus the angle between the start and end position vectors, both taken from
           // the world origin.
           angle.z = 90 - Vector3.Angle(end, start);
-          rtFree.localEulerAngles = angle;
+          item.transform.localEulerAngles = angle;
 
           item.InitMove(start, end, TimeMove, waitNext, 0, true, IMPULS: IMPULS);
           StartCoroutine(CoroutineSound(waitNext));
@@ -458,9 +457,9 @@ public partial class HomeTabButtons : MonoBehaviour
 
           GenerateStartEndPositionForPackets(out start, out end);
 
-          Vector3 angle = rtCommon.localEulerAngles;
+          Vector3 angle = item.transform.localEulerAngles;
           angle.z = 90 - Vector3.Angle(end, start);
-          rtCommon.localEulerAngles = angle;
+          item.transform.localEulerAngles = angle;
 
           item.InitMove(start, end, TimeMove, waitNext, 0, true, IMPULS: IMPULS);
           StartCoroutine(CoroutineSound(waitNext));
@@ -481,9 +480,9 @@ public partial class HomeTabButtons : MonoBehaviour
 
           GenerateStartEndPositionForPackets(out start, out end);
 
-          Vector3 angle = rtUncommon.localEulerAngles;
+          Vector3 angle = item.transform.localEulerAngles;
           angle.z = 90 - Vector3.Angle(end, start);
-          rtUncommon.localEulerAngles = angle;
+          item.transform.localEulerAngles = angle;
 
           item.InitMove(start, end, TimeMove, waitNext, 0, true, IMPULS: IMPULS);
           StartCoroutine(CoroutineSound(waitNext));
@@ -504,9 +503,9 @@ public partial class HomeTabButtons : MonoBehaviour
 
           GenerateStartEndPositionForPackets(out start, out end);
 
-          Vector3 angle = rtRare.localEulerAngles;
+          Vector3 angle = item.transform.localEulerAngles;
           angle.z = 90 - Vector3.Angle(end, start);
-          rtRare.localEulerAngles = angle;
+          item.transform.localEulerAngles = angle;
 
           item.InitMove(start, end, TimeMove, waitNext, 0, true, IMPULS: IMPULS);
           StartCoroutine(CoroutineSound(waitNext));

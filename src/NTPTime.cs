@@ -22,12 +22,18 @@ public static class NTPTime
 			var socket = new Socket(AddressFamily.InterNetwork,
 				SocketType.Dgram, ProtocolType.Udp);
 
-			socket.Connect(ipEndPoint);
+			try
+			{
+				socket.Connect(ipEndPoint);
 
-			socket.ReceiveTimeout = 3000;
-			socket.Send(ntpData);
-			socket.Receive(ntpData);
-			socket.Close();
+				socket.ReceiveTimeout = 3000;
+				socket.Send(ntpData);
+				socket.Receive(ntpData);
+			}
+			finally
+			{
+				socket.Close();
+			}
 
 			// Bytes 40–47 hold the server's transmit time, big-endian, which is why both halves
 			// are byte-swapped.

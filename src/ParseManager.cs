@@ -805,10 +805,15 @@ public class ParseManager : MonoBehaviour
                     if (t.IsCompleted && !t.IsFaulted && !t.IsCanceled)
                     {
                         GameData.Instance.ParseStickersId = stickersAvailable.ObjectId;
+                        Debug.Log("Server was reset!!!");
                     }
+                    else
+                    {
+                        ParseErrorHandler.HandleParseError(t.Exception);
+                    }
+                    IsResetCompleted = true;
                 });
-
-                Debug.Log("Server was reset!!!");
+                return;
             }
         }
         else

@@ -70,12 +70,15 @@ public class AlbumJobsTests : TestGame
     public void APackGivenBeyondTheShownOnesFliesIn()
     {
         GameManager gm = StartWithFirstPacks();
+        Vector3 tilt = Packs(gm, "CommonPackets")[0].transform.localEulerAngles;
         GameData.Instance.NewPacket(TypeStickers.rowIds.Id_Common, 1, false);
         gm.UpdateHomeButtons();
         Run(2f);
         List<MoveObject> packs = Packs(gm, "CommonPackets");
         Assert.Equal(3, packs.Count);
         Assert.NotEqual(packs[0].Content.position, packs[2].Content.position);
+        // The new pack takes its own tilt; the shown one keeps its.
+        Assert.Equal(tilt, packs[0].transform.localEulerAngles);
     }
 
     [Fact]
