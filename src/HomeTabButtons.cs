@@ -127,13 +127,6 @@ public partial class HomeTabButtons : MonoBehaviour
 
   private Vector3 startEnterStickerBtn;
   #endregion
-
-  #region RectTransform
-  private RectTransform rtFree;
-  private RectTransform rtCommon;
-  private RectTransform rtUncommon;
-  private RectTransform rtRare;
-  #endregion
   /// <summary>
   /// Минимально и максимально допутимые позиции по X для падения пакетов
   /// </summary>
@@ -337,11 +330,6 @@ public partial class HomeTabButtons : MonoBehaviour
     downY = startFreePacket.y;
 
     topMinMaxY = new Vector2(PointTopMin.transform.position.y, PointTopMax.transform.position.y);
-
-    rtFree = FreePacket.transform.GetComponent<RectTransform>();
-    rtCommon = CommonPacket.transform.GetComponent<RectTransform>();
-    rtUncommon = UncommonPacket.transform.GetComponent<RectTransform>();
-    rtRare = RarePacket.transform.GetComponent<RectTransform>();
   }
   /// <summary>
   /// Метод запускающий пролёт кнопок
