@@ -157,8 +157,8 @@ namespace Zalmera{
 				for (int i = 0; i < files.Length; i++) {
 					Debug.Log ("1 " + files[i]);
 					var save = Utils.Deserialize<Save> (File.ReadAllText (files[i]));
-					CrossPromoGameItem a = new CrossPromoGameItem (save);
-					_gamesList.Add (a);
+					CrossPromoGameItem item = new CrossPromoGameItem (save);
+					_gamesList.Add (item);
 				}
 			}
 		}
