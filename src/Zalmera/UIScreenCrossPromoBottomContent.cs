@@ -27,8 +27,8 @@ namespace Zalmera
 		{
 			get
 			{
-				UIIconCrossPromo[] loader = transform.GetComponentsInChildren<UIIconCrossPromo>(true);
-				foreach (var item in  loader)
+				UIIconCrossPromo[] icons = transform.GetComponentsInChildren<UIIconCrossPromo>(true);
+				foreach (var item in  icons)
 				{
 					if (item.loader.Active)
 					{
