@@ -214,8 +214,7 @@ public class UIIconCrossPromo : UIClickable
 	/// </summary>
 	public void OpenOnAndroid()
 	{
-		string str = DataRef.gamesIDData.bundleID;
-		if(CheckPackageAppIsPresent(str))
+		if(CheckPackageAppIsPresent(DataRef.gamesIDData.bundleID))
 		{
 			StartPackage();
 		}
