@@ -183,10 +183,10 @@ namespace Zalmera
                 // The prefix keeps ids unique across the two tabs; parents without a
                 // bottom-content component get no prefix.
                 string tabName = string.Empty;
-                UIScreenCrossPromoBottomContent argumentCrosspromoBottomContent = parent.GetComponent<UIScreenCrossPromoBottomContent>();
-                if (argumentCrosspromoBottomContent != null)
+                UIScreenCrossPromoBottomContent bottomContent = parent.GetComponent<UIScreenCrossPromoBottomContent>();
+                if (bottomContent != null)
                 {
-                    if (argumentCrosspromoBottomContent.type == UIScreenCrossPromoBottomContent.GameType.MY_TOWN)
+                    if (bottomContent.type == UIScreenCrossPromoBottomContent.GameType.MY_TOWN)
                     {
                         tabName = "mt_";
                     }
