@@ -915,7 +915,7 @@ public class GameManager : MonoBehaviour
         List<Stickers.rowIds> newStikers = new List<Stickers.rowIds>();
         newStikers.Add(GetRandomSticker(false, type, newStikers));
         AddNewSticker(newStikers[0], 1);
-        for (int i = 1; i < 3; i++)
+        for (int i = 1; i < COUNT_STICKERS_IN_PACKET; i++)
         {
             newStikers.Add(GetRandomSticker(true, type, newStikers));
             AddNewSticker(newStikers[i], 1);
@@ -924,7 +924,7 @@ public class GameManager : MonoBehaviour
         ReInit();
         ParseManager.Instance.SaveAvailableStickers(true);
         newContainers = GetStickerContainers(newStikers);
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < COUNT_STICKERS_IN_PACKET; i++)
         {
             newContainers[i].Sticker.EnableRareAnimation(true);
             NewStickersPopupWdn.SetSticker(newContainers[i].transform, i, Stickers.Instance.GetRow(newContainers[i].Sticker.ID)._Type);
@@ -1680,9 +1680,9 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        if ((count >= 3 && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_RARE)) ||
-        (count >= 4 && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_UNCOMMON)) ||
-        (count >= 5 && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_COMMON)))
+        if ((count >= COUNT_RARE_FOR_SELL && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_RARE)) ||
+        (count >= COUNT_UNCOMMON_FOR_SELL && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_UNCOMMON)) ||
+        (count >= COUNT_COMMON_FOR_SELL && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_COMMON)))
         {
             sc.IsSell = !sc.IsStick;
             return true;
