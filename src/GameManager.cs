@@ -151,7 +151,7 @@ public class GameManager : MonoBehaviour
     Vector3 selectedPos;
 
     List<StickerContainer> newContainers;
-    Action callBackForellingStickersClosed;
+    Action callBackForSellingStickersClosed;
     Coroutine coroutineStickerTab;
 
     private AudioSource prevAudioForPage = null;
@@ -310,10 +310,10 @@ public class GameManager : MonoBehaviour
         currentTime = NTPTime.NetworkTime();
         currentTime.ToLocalTime();
         endTime = currentTime.AddHours(6);
-        StartCoroutine(SubstractCurrentTime());
+        StartCoroutine(AdvanceCurrentTime());
     }
     #region NTPTime
-    IEnumerator SubstractCurrentTime()
+    IEnumerator AdvanceCurrentTime()
     {
         yield return null;
 
@@ -1051,7 +1051,7 @@ public class GameManager : MonoBehaviour
 
     public void ShowSellingStickersClosedPopup(Action callBack = null)
     {
-        callBackForellingStickersClosed = callBack;
+        callBackForSellingStickersClosed = callBack;
         SellingStickersClosedPopupWnd.SetActive(true);
         SoundManager.Instance.PlayShowPopup();
     }
@@ -1059,9 +1059,9 @@ public class GameManager : MonoBehaviour
     public void HideSellingStickersClosedPopup()
     {
         apSellingStickersClosedWnd.DisablePopup(null);
-        if(callBackForellingStickersClosed != null)
+        if(callBackForSellingStickersClosed != null)
         {
-            callBackForellingStickersClosed();
+            callBackForSellingStickersClosed();
         }
     }
 
@@ -1715,7 +1715,7 @@ public class GameManager : MonoBehaviour
 
     void AnimateStickersInStikersTab(float offsetStart = 0.0f, int typeFilter = 0)
     {
-        int countMovefy = 0;
+        int countAnimated = 0;
         ContentStickersForStickersTab.localPosition = Vector3.zero;
         foreach (var item in StickersContainers)
         {
@@ -1725,7 +1725,7 @@ public class GameManager : MonoBehaviour
             {
                 
                 item.gameObject.SetActive(true);
-                if(++countMovefy <= GameManager.COUNT_STICKERS_FOR_OFFSET_ANIMATION)
+                if(++countAnimated <= GameManager.COUNT_STICKERS_FOR_OFFSET_ANIMATION)
                 {
                     
                     item.AllContent.localScale = Vector3.zero;
