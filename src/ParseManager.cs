@@ -228,7 +228,7 @@ public class ParseManager : MonoBehaviour
         int countSticked = 0;
         int countAvaiable = 0;
 
-        long matchCodeRequest = 0;
+        long serverVideoAdsViewed = 0;
 
         
         if (task.IsCompleted && !task.IsCanceled && !task.IsFaulted)
@@ -298,7 +298,7 @@ public class ParseManager : MonoBehaviour
                     videoAdsViewedValue = null;
                 }
 
-                matchCodeRequest = videoAdsViewedValue == null ? 0 : (long)videoAdsViewedValue;
+                serverVideoAdsViewed = videoAdsViewedValue == null ? 0 : (long)videoAdsViewedValue;
 
                 object adsActiveValue;
                 try
@@ -333,7 +333,7 @@ public class ParseManager : MonoBehaviour
             GameManager.Instance.isWaitParse = false;
 
             Debug.Log("Error get info from parse!");
-            ParseErrorHandler.HandleParseError((task.Exception));
+            ParseErrorHandler.HandleParseError(task.Exception);
             return;
         }
 
@@ -466,7 +466,7 @@ public class ParseManager : MonoBehaviour
                 else
                 {
                     Debug.Log("Error save info to parse!");
-                    ParseErrorHandler.HandleParseError((t.Exception));
+                    ParseErrorHandler.HandleParseError(t.Exception);
                 }
             });
 
@@ -536,9 +536,9 @@ public class ParseManager : MonoBehaviour
                 }
             }
 
-            if (matchCodeRequest != UnityAdsHandler.Instance.videoAdsViewed)
+            if (serverVideoAdsViewed != UnityAdsHandler.Instance.videoAdsViewed)
             {
-                serverStickers[FIELD_VIDEO_ADS_VIEWED] = matchCodeRequest + UnityAdsHandler.Instance.videoAdsViewed;
+                serverStickers[FIELD_VIDEO_ADS_VIEWED] = serverVideoAdsViewed + UnityAdsHandler.Instance.videoAdsViewed;
                 UnityAdsHandler.Instance.videoAdsViewed = 0;
             }
 
@@ -552,7 +552,7 @@ public class ParseManager : MonoBehaviour
                 else
                 {
                     Debug.Log("Error save info to parse!");
-                    ParseErrorHandler.HandleParseError((t.Exception));
+                    ParseErrorHandler.HandleParseError(t.Exception);
                 }
             });
 
@@ -673,7 +673,7 @@ public class ParseManager : MonoBehaviour
         }
         else
         {
-            Debug.Log((string)task.Result);
+            Debug.Log(task.Result);
             if (callBack != null)
             {
                 callBack(task.Result);
@@ -711,7 +711,7 @@ public class ParseManager : MonoBehaviour
         }
         else
         {
-            Debug.Log((string)task.Result);
+            Debug.Log(task.Result);
             if (callBack != null)
             {
                 callBack(task.Result);
@@ -891,7 +891,7 @@ public class ParseManager : MonoBehaviour
     {
         print("### PARSE: Registering the user...");
 
-        games game_id = new games
+        games userGame = new games
         {
             user_id = UserID,
             game_id = GameID,
@@ -899,7 +899,7 @@ public class ParseManager : MonoBehaviour
             os_version = OSVersion,
             time_stamp = SystemTime
         };
-        game_id.SaveAsync().ContinueWith(t =>
+        userGame.SaveAsync().ContinueWith(t =>
         {
             if (t.IsFaulted || t.IsCanceled)
             {
