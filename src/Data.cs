@@ -202,17 +202,17 @@ public class GameData
             return 0;
         }
 
-        int tmp = 0;
+        int removed = 0;
         // This returns how many were actually removed. For example, asking for 5 with 3 held
         // returns 3 and leaves 0. Equal counts also take the else branch.
         if (StickersAvailable[id].Count > count)
         {
-            tmp = count;
+            removed = count;
             StickersAvailable[id].Count -= count;
         }
         else
         {
-            tmp = StickersAvailable[id].Count;
+            removed = StickersAvailable[id].Count;
             StickersAvailable[id].Count = 0;
             // The entry is removed only when IsStick is set; otherwise it stays with Count 0.
             if (StickersAvailable[id].IsStick)
@@ -223,7 +223,7 @@ public class GameData
 
         Save();
 
-        return tmp;
+        return removed;
     }
 
     public void SetTimeForNextFreeStickers()
