@@ -151,7 +151,7 @@ public class GameManager : MonoBehaviour
     Vector3 selectedPos;
 
     List<StickerContainer> newContainers;
-    Action callBackForellingStickersClosed;
+    Action callBackForSellingStickersClosed;
     Coroutine coroutineStickerTab;
 
     private AudioSource prevAudioForPage = null;
@@ -310,10 +310,10 @@ public class GameManager : MonoBehaviour
         currentTime = NTPTime.NetworkTime();
         currentTime.ToLocalTime();
         endTime = currentTime.AddHours(6);
-        StartCoroutine(SubstractCurrentTime());
+        StartCoroutine(AdvanceCurrentTime());
     }
     #region NTPTime
-    IEnumerator SubstractCurrentTime()
+    IEnumerator AdvanceCurrentTime()
     {
         yield return null;
 
@@ -915,7 +915,7 @@ public class GameManager : MonoBehaviour
         List<Stickers.rowIds> newStikers = new List<Stickers.rowIds>();
         newStikers.Add(GetRandomSticker(false, type, newStikers));
         AddNewSticker(newStikers[0], 1);
-        for (int i = 1; i < 3; i++)
+        for (int i = 1; i < COUNT_STICKERS_IN_PACKET; i++)
         {
             newStikers.Add(GetRandomSticker(true, type, newStikers));
             AddNewSticker(newStikers[i], 1);
@@ -924,7 +924,7 @@ public class GameManager : MonoBehaviour
         ReInit();
         ParseManager.Instance.SaveAvailableStickers(true);
         newContainers = GetStickerContainers(newStikers);
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < COUNT_STICKERS_IN_PACKET; i++)
         {
             newContainers[i].Sticker.EnableRareAnimation(true);
             NewStickersPopupWdn.SetSticker(newContainers[i].transform, i, Stickers.Instance.GetRow(newContainers[i].Sticker.ID)._Type);
@@ -1051,7 +1051,7 @@ public class GameManager : MonoBehaviour
 
     public void ShowSellingStickersClosedPopup(Action callBack = null)
     {
-        callBackForellingStickersClosed = callBack;
+        callBackForSellingStickersClosed = callBack;
         SellingStickersClosedPopupWnd.SetActive(true);
         SoundManager.Instance.PlayShowPopup();
     }
@@ -1059,9 +1059,9 @@ public class GameManager : MonoBehaviour
     public void HideSellingStickersClosedPopup()
     {
         apSellingStickersClosedWnd.DisablePopup(null);
-        if(callBackForellingStickersClosed != null)
+        if(callBackForSellingStickersClosed != null)
         {
-            callBackForellingStickersClosed();
+            callBackForSellingStickersClosed();
         }
     }
 
@@ -1680,9 +1680,9 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        if ((count >= 3 && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_RARE)) ||
-        (count >= 4 && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_UNCOMMON)) ||
-        (count >= 5 && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_COMMON)))
+        if ((count >= COUNT_RARE_FOR_SELL && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_RARE)) ||
+        (count >= COUNT_UNCOMMON_FOR_SELL && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_UNCOMMON)) ||
+        (count >= COUNT_COMMON_FOR_SELL && Stickers.Instance.GetRow(sc.Sticker.ID)._Type.Equals(TYPE_COMMON)))
         {
             sc.IsSell = !sc.IsStick;
             return true;
@@ -1715,7 +1715,7 @@ public class GameManager : MonoBehaviour
 
     void AnimateStickersInStikersTab(float offsetStart = 0.0f, int typeFilter = 0)
     {
-        int countMovefy = 0;
+        int countAnimated = 0;
         ContentStickersForStickersTab.localPosition = Vector3.zero;
         foreach (var item in StickersContainers)
         {
@@ -1725,7 +1725,7 @@ public class GameManager : MonoBehaviour
             {
                 
                 item.gameObject.SetActive(true);
-                if(++countMovefy <= GameManager.COUNT_STICKERS_FOR_OFFSET_ANIMATION)
+                if(++countAnimated <= GameManager.COUNT_STICKERS_FOR_OFFSET_ANIMATION)
                 {
                     
                     item.AllContent.localScale = Vector3.zero;
