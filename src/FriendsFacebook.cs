@@ -16,9 +16,9 @@ public class FriendsFacebook : MonoBehaviour
     {
         // Every existing button goes back to the pool first, so repeated Init calls never stack
         // duplicate rows.
-        foreach (var stick in Content.GetComponentsInChildren<FriendButton>())
+        foreach (var button in Content.GetComponentsInChildren<FriendButton>())
         {
-            Pool.Instance.ReturnToPool(stick, true);
+            Pool.Instance.ReturnToPool(button, true);
         }
 
         FriendButton tempButton;

@@ -24,10 +24,10 @@ public class MenuButton : MonoBehaviour,
     public Vector3 DefaultScale = Vector3.one;
     public Vector3 PressedScale = new Vector3(0.9f, 0.9f, 0.9f);
     
-    private string tTitle = null;
+    private string pendingTitle = null;
 
     /// <summary>
-    /// A title set before Awake is kept in tTitle and applied here once the Text child is found.
+    /// A title set before Awake is kept in pendingTitle and applied here once the Text child is found.
     /// </summary>
     protected void Awake()
     {
@@ -37,10 +37,10 @@ public class MenuButton : MonoBehaviour,
         {
             title = t.GetComponent<Text>();
             title.gameObject.SetActive(IsShowTitle);
-            if (tTitle != null)
+            if (pendingTitle != null)
             {
-                title.text = tTitle;
-                tTitle = null;
+                title.text = pendingTitle;
+                pendingTitle = null;
             }
         }
     }
@@ -120,7 +120,7 @@ public class MenuButton : MonoBehaviour,
             }
             else
             {
-                tTitle = value;
+                pendingTitle = value;
             }
         }
     }

@@ -28,9 +28,9 @@ public class MoveObject : MonoBehaviour
             {
                 if(xOffsetForWait!=0f)
                 {
-                    Vector3 retVal = start;
-                    retVal.x += xOffsetForWait;
-                    Content.position = retVal;
+                    Vector3 waitPos = start;
+                    waitPos.x += xOffsetForWait;
+                    Content.position = waitPos;
                 }
                 yield return new WaitForSeconds(waitTime);
             }

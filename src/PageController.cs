@@ -84,9 +84,9 @@ public class PageController : MonoBehaviour
         {
             // Only the height is aligned to the anchor; each sticker keeps the horizontal place it
             // was given when added.
-            Vector3 tmp = newSticker.Value.transform.position;
-            tmp.y = PlaceForNewStickers.transform.position.y;
-            newSticker.Value.transform.position = tmp;
+            Vector3 pos = newSticker.Value.transform.position;
+            pos.y = PlaceForNewStickers.transform.position.y;
+            newSticker.Value.transform.position = pos;
         }
     }
 

@@ -130,10 +130,10 @@ public class Pool : MonoBehaviour
             poolFriendButton.Add(Instantiate(PrefabFriendButton));
         }
         var count = poolFriendButton.Count - 1;
-        FriendButton sc = poolFriendButton[count];
+        FriendButton fb = poolFriendButton[count];
         poolFriendButton.RemoveAt(count);
 
-        return sc;
+        return fb;
     }
 
     public MoreGame GetMoreGame()
@@ -144,10 +144,10 @@ public class Pool : MonoBehaviour
         }
 
         var count = poolMoreGame.Count - 1;
-        MoreGame sc = poolMoreGame[count];
+        MoreGame mg = poolMoreGame[count];
         poolMoreGame.RemoveAt(count);
 
-        return sc;
+        return mg;
     }
 
     public void ReturnToPool(StickerContainer sc, bool isChangeParent = true)

@@ -40,10 +40,10 @@ public class SpritePool : MonoBehaviour
         // Only backslashes are stripped. "a\b\icon" gives "icon", and a path without one is used
         // whole.
         var startIndex = path.LastIndexOf('\\') + 1;
-        string s = path.Substring(startIndex);
-        if (pool.ContainsKey(s))
+        string spriteName = path.Substring(startIndex);
+        if (pool.ContainsKey(spriteName))
         {
-            return pool[s];
+            return pool[spriteName];
         }
         else
         {

@@ -432,14 +432,14 @@ public class StickerController : MonoBehaviour, IBeginDragHandler, IDragHandler,
 
         // This is the largest uniform scale that keeps both sides within maxSizeSticker. For
         // 200x100 with a max of 1150, it is min(5.75, 11.5) = 5.75.
-        var tDelta = Mathf.Min(maxSizeSticker / rt.sizeDelta.x, maxSizeSticker / rt.sizeDelta.y);
+        var fitScale = Mathf.Min(maxSizeSticker / rt.sizeDelta.x, maxSizeSticker / rt.sizeDelta.y);
         if (rare != null)
         {
-            tDelta = scaleSticker * rare.ScaleForContainer.x;
+            fitScale = scaleSticker * rare.ScaleForContainer.x;
         }
 
         // A zero or negative size falls back to scaleSticker instead of using the ratio.
-        var deltaScale = rt.sizeDelta.x <= 0 || rt.sizeDelta.y <= 0? scaleSticker: tDelta;
+        var deltaScale = rt.sizeDelta.x <= 0 || rt.sizeDelta.y <= 0? scaleSticker: fitScale;
         activeScale = true;
 
         float time = 0;

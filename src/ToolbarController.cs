@@ -118,8 +118,8 @@ public class ToolbarController : MonoBehaviour
         Vector3 end = Content.localPosition;
         // Scrolls the selected button to offsetCountElements slots from the left edge. With 20
         // buttons, offset 3, size 217 and page 10: clamp(7, 0, 13) = 7, so x = -1519.
-        int localpos = Mathf.Clamp(selectedPage-offsetCountElements, 0, buttons.Count-offsetCountElements - offsetCountElements-1);
-        end.x = -Mathf.Clamp(localpos * sizeOneElement, 0, float.MaxValue);
+        int firstVisible = Mathf.Clamp(selectedPage-offsetCountElements, 0, buttons.Count-offsetCountElements - offsetCountElements-1);
+        end.x = -Mathf.Clamp(firstVisible * sizeOneElement, 0, float.MaxValue);
         StartCoroutine(ChangePositionContent(Content.localPosition, end));
         
     }

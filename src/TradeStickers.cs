@@ -169,7 +169,7 @@ public class TradeStickers : MonoBehaviour
 			// создаем иконку
 			Google2u.Stickers.rowIds stickerId = (Google2u.Stickers.rowIds)Enum.Parse(typeof(Google2u.Stickers.rowIds), allMessages[iCurrentMessage].StickerId );
 
-			var rotationSticker = Google2u.Stickers.Instance.GetRow(stickerId);
+			var stickerRow = Google2u.Stickers.Instance.GetRow(stickerId);
 
 			// One pooled sticker view is made once and then reused for every message; later
 			// messages only change its ID and sprite.
@@ -177,7 +177,7 @@ public class TradeStickers : MonoBehaviour
 			{
 				sticker = Pool.Instance.GetStickerController();
 				sticker.ID = stickerId;
-				sticker.StickerImage.sprite = SpritePool.Instance.GetSprite(rotationSticker._Resource);
+				sticker.StickerImage.sprite = SpritePool.Instance.GetSprite(stickerRow._Resource);
 				sticker.IsTemplate = false;
 				sticker.IsCanDrag = false;
 				sticker.IsFluctuation = false;
@@ -192,7 +192,7 @@ public class TradeStickers : MonoBehaviour
 			else
 			{
 				sticker.ID = stickerId;
-				sticker.StickerImage.sprite = SpritePool.Instance.GetSprite(rotationSticker._Resource);
+				sticker.StickerImage.sprite = SpritePool.Instance.GetSprite(stickerRow._Resource);
 			}
 			sticker.transform.SetParent(PlaceForSticker, false);
 

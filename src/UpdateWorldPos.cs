@@ -14,9 +14,9 @@ public class UpdateWorldPos : MonoBehaviour
 	/// </summary>
 	void Start ()
     {
-        Vector3 retVal = transform.position;
-        retVal.y = Etalon.position.y;
-        transform.position = retVal;
+        Vector3 pos = transform.position;
+        pos.y = Etalon.position.y;
+        transform.position = pos;
 
         {
             // pc is optional and is told only after the move.
