@@ -161,10 +161,10 @@ public class MainMenuScrollView : MonoBehaviour
 
     // Always three stable points, 0, 0.5 and 1: at most three pages are shown at once, previous,
     // current and next.
-    int tempCount = 3;
+    int stablePointCount = 3;
 
     if (stablePoint == null)
-      stablePoint = new List<float>(tempCount);
+      stablePoint = new List<float>(stablePointCount);
 
     stablePoint.Clear();
     // Listeners are added on every enable; OnDisable removes them so they are not doubled.
@@ -172,7 +172,7 @@ public class MainMenuScrollView : MonoBehaviour
 
     // With three points onePart is 0.5; the loop adds 0 and 0.5 and stops at 1, which is added
     // exactly after the loop to avoid float drift.
-    onePart = 1f / (tempCount - 1);
+    onePart = 1f / (stablePointCount - 1);
     float start = 0;
     do
     {
@@ -332,8 +332,7 @@ public class MainMenuScrollView : MonoBehaviour
       }
     }
     // Ties go to the next point; e.g. 0.25 between 0 and 0.5 returns 0.5.
-    float nearest = next - newPoint > newPoint - prev ? prev : next;
-    return nearest;
+    return next - newPoint > newPoint - prev ? prev : next;
   }
 
   private System.Collections.IEnumerator moveNewPos()
@@ -398,8 +397,7 @@ public class MainMenuScrollView : MonoBehaviour
   private void GetNewPos(bool moveRight = true)
   {
     timeForCurrentTween = timeTween;
-    var vector2 = listScrollView.horizontalNormalizedPosition;
-    startPos = vector2;
+    startPos = listScrollView.horizontalNormalizedPosition;
     if (moveRight)
       newPos = GetNearestStablePoint(Mathf.Clamp01((newPos == -1 ? startPos : newPos) + onePart));
     else
