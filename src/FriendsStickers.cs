@@ -112,7 +112,7 @@ public class FriendsStickers : MonoBehaviour
                 // Only the first 15 visible stickers get a staggered fly-in, each starting
                 // OffsetTimeInitMoveStikers later; the rest use InitFailMove with the final
                 // offset.
-                if (++i <= 15)
+                if (++i <= GameManager.COUNT_STICKERS_FOR_OFFSET_ANIMATION)
                 {
                     stick.AllContent.localScale = Vector3.zero;
                     stick.InitMove(GameManager.Instance.PointForStartStickers.position, GameManager.Instance.TimeInitMoveStikers, offsetStart);
@@ -260,7 +260,7 @@ public class FriendsStickers : MonoBehaviour
 
         // The wait covers the animation of up to 15 staggered stickers, and coroutineWork stays
         // set until then so toggle clicks are ignored meanwhile.
-        yield return new WaitForSeconds(GameManager.Instance.TimeInitMoveStikers + 15f * GameManager.Instance.OffsetTimeInitMoveStikers);
+        yield return new WaitForSeconds(GameManager.Instance.TimeInitMoveStikers + GameManager.COUNT_STICKERS_FOR_OFFSET_ANIMATION * GameManager.Instance.OffsetTimeInitMoveStikers);
 
         coroutineWork = null;
     }

@@ -129,27 +129,27 @@ public class StickerInfo : MonoBehaviour
 		countPacket = 1;
 		countStickers = 0;
 
-		if (type.Equals("Common") && count >= 5)
+		if (type.Equals("Common") && count >= GameManager.COUNT_COMMON_FOR_SELL)
 		{
 			isActive = true;
-			countStickers = 5 * countPacket;
+			countStickers = GameManager.COUNT_COMMON_FOR_SELL * countPacket;
 			// With countPacket at 1 the plural suffix is empty and the second message says "a".
 			// For example, Common gives "trade 5 Stickers for 1 Common Packet?" and "You received
 			// a Common Packet".
 			messageForSell = string.Format(SELL_TEXT_MSG, countStickers, countPacket, "Common", countPacket > 1 ? "s" : string.Empty );
 			messageForSell2 = string.Format(SELL_TEXT_MSG2, countPacket < 2 ? "a" : countPacket.ToString(), "Common", countPacket > 1 ? "s" : string.Empty);
 		}
-		else if (type.Equals("Uncommon") && count >= 4)
+		else if (type.Equals("Uncommon") && count >= GameManager.COUNT_UNCOMMON_FOR_SELL)
 		{
 			isActive = true;
-			countStickers = 4 * countPacket;
+			countStickers = GameManager.COUNT_UNCOMMON_FOR_SELL * countPacket;
 			messageForSell = string.Format(SELL_TEXT_MSG, countStickers, countPacket, "Uncommon", countPacket > 1 ? "s" : string.Empty);
 			messageForSell2 = string.Format(SELL_TEXT_MSG2, countPacket < 2 ? "a" : countPacket.ToString(), "Uncommon", countPacket > 1 ? "s" : string.Empty);
 		}
-		else if (type.Equals("Rare") && count >= 3)
+		else if (type.Equals("Rare") && count >= GameManager.COUNT_RARE_FOR_SELL)
 		{
 			isActive = true;
-			countStickers = 3 * countPacket;
+			countStickers = GameManager.COUNT_RARE_FOR_SELL * countPacket;
 			messageForSell = string.Format(SELL_TEXT_MSG, countStickers, countPacket, "Rare", countPacket > 1 ? "s" : string.Empty);
 			messageForSell2 = string.Format(SELL_TEXT_MSG2, countPacket < 2 ? "a" : countPacket.ToString(), "Rare", countPacket > 1 ? "s" : string.Empty);
 		}
