@@ -29,8 +29,8 @@ public class FriendButton : MonoBehaviour
         }
         else if ((IsAsk) || (IsSend))
         {
-            if (IsAsk) GameManager.Instance.ShowMessagePopup("Ask For Sticker", string.Format("Asking {0} for 1x \"{1}\"...", Name.text, GameManager.Instance.GetSelectedStickerName()), false, null);
-            else if (IsSend) GameManager.Instance.ShowMessagePopupWithCancel("Send Sticker", string.Format("Do you really want to send 1x \"{0}\" to {1}?", GameManager.Instance.GetSelectedStickerName(), Name.text), true, SendSticker);
+            if (IsAsk) GameManager.Instance.ShowMessagePopup("Ask For Sticker", string.Format(GameManager.ASK_MESSAGE, Name.text, GameManager.Instance.GetSelectedStickerName()), false, null);
+            else if (IsSend) GameManager.Instance.ShowMessagePopupWithCancel("Send Sticker", string.Format(GameManager.SEND_MESSAGE, GameManager.Instance.GetSelectedStickerName(), Name.text), true, SendSticker);
         }
     }
 
