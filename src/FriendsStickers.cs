@@ -166,7 +166,7 @@ public class FriendsStickers : MonoBehaviour
             sticker.isFriend = true;
 
             // A rare sticker with no pooled rare object falls back to being shown as normal.
-            if (stickerData._Type == "Rare")
+            if (stickerData._Type == GameManager.TYPE_RARE)
             {
                 var rareSticker = Pool.Instance.GetRareSticker(spot.Key);
 

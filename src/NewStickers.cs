@@ -62,13 +62,13 @@ public class NewStickers : MonoBehaviour
             return;
         sticker.SetParent(placesForStickers[place]);
         // Common stickers get no particles; Uncommon and Rare differ only by start color.
-        particlesForPlaces[place].gameObject.SetActive(!type.Equals("Common"));
-        if (type.Equals("Uncommon"))
+        particlesForPlaces[place].gameObject.SetActive(!type.Equals(GameManager.TYPE_COMMON));
+        if (type.Equals(GameManager.TYPE_UNCOMMON))
         {
             var settings = particlesForPlaces[place].main;
             settings.startColor = UncommonColor;
         }
-        else if (type.Equals("Rare"))
+        else if (type.Equals(GameManager.TYPE_RARE))
         {
              var settings = particlesForPlaces[place].main;
             settings.startColor = RareColor;

@@ -87,9 +87,9 @@ public class SendToGallery : MonoBehaviour
         PageImage.sprite = categorieSprite;
         PageName.text = categorie;
 
-        TypeCommon.SetActive(type.Equals("Common"));
-        TypeUncommon.SetActive(type.Equals("Uncommon"));
-        TypeRare.SetActive(type.Equals("Rare"));
+        TypeCommon.SetActive(type.Equals(GameManager.TYPE_COMMON));
+        TypeUncommon.SetActive(type.Equals(GameManager.TYPE_UNCOMMON));
+        TypeRare.SetActive(type.Equals(GameManager.TYPE_RARE));
     }
 
     void OnEnable()

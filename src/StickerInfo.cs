@@ -129,7 +129,7 @@ public class StickerInfo : MonoBehaviour
 		countPacket = 1;
 		countStickers = 0;
 
-		if (type.Equals("Common") && count >= GameManager.COUNT_COMMON_FOR_SELL)
+		if (type.Equals(GameManager.TYPE_COMMON) && count >= GameManager.COUNT_COMMON_FOR_SELL)
 		{
 			isActive = true;
 			countStickers = GameManager.COUNT_COMMON_FOR_SELL * countPacket;
@@ -139,14 +139,14 @@ public class StickerInfo : MonoBehaviour
 			messageForSell = string.Format(SELL_TEXT_MSG, countStickers, countPacket, "Common", countPacket > 1 ? "s" : string.Empty );
 			messageForSell2 = string.Format(SELL_TEXT_MSG2, countPacket < 2 ? "a" : countPacket.ToString(), "Common", countPacket > 1 ? "s" : string.Empty);
 		}
-		else if (type.Equals("Uncommon") && count >= GameManager.COUNT_UNCOMMON_FOR_SELL)
+		else if (type.Equals(GameManager.TYPE_UNCOMMON) && count >= GameManager.COUNT_UNCOMMON_FOR_SELL)
 		{
 			isActive = true;
 			countStickers = GameManager.COUNT_UNCOMMON_FOR_SELL * countPacket;
 			messageForSell = string.Format(SELL_TEXT_MSG, countStickers, countPacket, "Uncommon", countPacket > 1 ? "s" : string.Empty);
 			messageForSell2 = string.Format(SELL_TEXT_MSG2, countPacket < 2 ? "a" : countPacket.ToString(), "Uncommon", countPacket > 1 ? "s" : string.Empty);
 		}
-		else if (type.Equals("Rare") && count >= GameManager.COUNT_RARE_FOR_SELL)
+		else if (type.Equals(GameManager.TYPE_RARE) && count >= GameManager.COUNT_RARE_FOR_SELL)
 		{
 			isActive = true;
 			countStickers = GameManager.COUNT_RARE_FOR_SELL * countPacket;
@@ -171,9 +171,9 @@ public class StickerInfo : MonoBehaviour
 	public void Init(string number, string name, string categorie, Sprite categorieSprite, bool isStick, int count, string type)
 	{
 		// Any type other than Common or Uncommon counts as Rare for the sale.
-		if (type.Equals("Common"))
+		if (type.Equals(GameManager.TYPE_COMMON))
 			typeSticker = Google2u.TypeStickers.rowIds.Id_Common;
-		else if (type.Equals("Uncommon"))
+		else if (type.Equals(GameManager.TYPE_UNCOMMON))
 			typeSticker = Google2u.TypeStickers.rowIds.Id_Uncommon;
 		else
 			typeSticker = Google2u.TypeStickers.rowIds.Id_Rare;
@@ -184,9 +184,9 @@ public class StickerInfo : MonoBehaviour
 		// A count of -1 means no count is known, so the glued/left line is left blank.
 		OtherInfo.text = count != -1 ? string.Format(OTHER_INFO, isStickInt, count) : string.Empty;
 		ImageCategorie.sprite = categorieSprite;
-		TypeCommon.SetActive(type.Equals("Common"));
-		TypeUncommon.SetActive(type.Equals("Uncommon"));
-		TypeRare.SetActive(type.Equals("Rare"));
+		TypeCommon.SetActive(type.Equals(GameManager.TYPE_COMMON));
+		TypeUncommon.SetActive(type.Equals(GameManager.TYPE_UNCOMMON));
+		TypeRare.SetActive(type.Equals(GameManager.TYPE_RARE));
 		NameCategorie.text = categorie;
 		
 		// None of the three action buttons is shown while the Friend main page is open.
