@@ -141,7 +141,7 @@ public partial class HomeTabButtons : MonoBehaviour
   private Vector2 topMinMaxY;
 
   /// <summary>
-  /// Passed to every MoveObject.InitMove call as its IMPULS argument so all elements share one
+  /// Passed to every MoveObject.InitMove call as its xImpuls argument so all elements share one
   /// fly-in impulse.
   /// </summary>
   private const float IMPULS = 30f;
@@ -365,7 +365,7 @@ public partial class HomeTabButtons : MonoBehaviour
     if (EnterStickerCodeBtn.gameObject.activeInHierarchy)
     {
       EnterStickerCodeBtn.InitMove(startEnterStickerBtn, posEnterStickerBtn, TimeMove, waitNext, 
-        0, true, IMPULS: IMPULS);
+        0, true, xImpuls: IMPULS);
       StartCoroutine(CoroutineSound(waitNext));
       waitNext += WaitNextButton;
     }
@@ -374,7 +374,7 @@ public partial class HomeTabButtons : MonoBehaviour
       if (forceInit || moveFreeStickersAfterTime)
       {
         FreeStickersAfterTime.InitMove(startFreeStickersAfterTime, posFreeStickersAfterTime, TimeMove, waitNext, 
-          0, true, IMPULS: IMPULS);
+          0, true, xImpuls: IMPULS);
         StartCoroutine(CoroutineSound(waitNext));
         waitNext += WaitNextButton;
       }
@@ -383,7 +383,7 @@ public partial class HomeTabButtons : MonoBehaviour
       if (forceInit || moveGetFreePacketBtn)
       {
         GetFreePacketBtn.InitMove(startGetFreePacketBtn, posGetFreePacketBtn, TimeMove, waitNext,
-          0, true, IMPULS: IMPULS);
+          0, true, xImpuls: IMPULS);
         StartCoroutine(CoroutineSound(waitNext));
         waitNext += WaitNextButton;
       }
@@ -392,7 +392,7 @@ public partial class HomeTabButtons : MonoBehaviour
       if (forceInit || moveGetBuyPacketBtn)
       {
         GetBuyPacketBtn.InitMove(startGetBuyPacketBtn, posGetBuyPacketBtn, TimeMove, waitNext,
-          0, true, IMPULS: IMPULS);
+          0, true, xImpuls: IMPULS);
         StartCoroutine(CoroutineSound(waitNext));
         waitNext += WaitNextButton;
       }
@@ -426,7 +426,7 @@ public partial class HomeTabButtons : MonoBehaviour
           angle.z = 90 - Vector3.Angle(end, start);
           item.transform.localEulerAngles = angle;
 
-          item.InitMove(start, end, TimeMove, waitNext, 0, true, IMPULS: IMPULS);
+          item.InitMove(start, end, TimeMove, waitNext, 0, true, xImpuls: IMPULS);
           StartCoroutine(CoroutineSound(waitNext));
           waitNext += WaitNextButton;
         }
@@ -449,7 +449,7 @@ public partial class HomeTabButtons : MonoBehaviour
           angle.z = 90 - Vector3.Angle(end, start);
           item.transform.localEulerAngles = angle;
 
-          item.InitMove(start, end, TimeMove, waitNext, 0, true, IMPULS: IMPULS);
+          item.InitMove(start, end, TimeMove, waitNext, 0, true, xImpuls: IMPULS);
           StartCoroutine(CoroutineSound(waitNext));
           waitNext += WaitNextButton;
         }
@@ -472,7 +472,7 @@ public partial class HomeTabButtons : MonoBehaviour
           angle.z = 90 - Vector3.Angle(end, start);
           item.transform.localEulerAngles = angle;
 
-          item.InitMove(start, end, TimeMove, waitNext, 0, true, IMPULS: IMPULS);
+          item.InitMove(start, end, TimeMove, waitNext, 0, true, xImpuls: IMPULS);
           StartCoroutine(CoroutineSound(waitNext));
           waitNext += WaitNextButton;
         }
@@ -495,7 +495,7 @@ public partial class HomeTabButtons : MonoBehaviour
           angle.z = 90 - Vector3.Angle(end, start);
           item.transform.localEulerAngles = angle;
 
-          item.InitMove(start, end, TimeMove, waitNext, 0, true, IMPULS: IMPULS);
+          item.InitMove(start, end, TimeMove, waitNext, 0, true, xImpuls: IMPULS);
           StartCoroutine(CoroutineSound(waitNext));
           waitNext += WaitNextButton;
         }

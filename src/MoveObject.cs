@@ -59,16 +59,16 @@ public class MoveObject : MonoBehaviour
         }
     }
 
-    public void InitMove(Vector3 start, Vector3 end, float timeMove, float waitTime = 0f, float xOffsetForWait = 0f, bool withImpuls = false, float IMPULS = 0f, float yImpuls = 0)
+    public void InitMove(Vector3 start, Vector3 end, float timeMove, float waitTime = 0f, float xOffsetForWait = 0f, bool withImpuls = false, float xImpuls = 0f, float yImpuls = 0)
     {
         if(!withImpuls)
             StartCoroutine(CoroutineInitMove(start, end, timeMove, waitTime, xOffsetForWait));
         else
         {
-            // Example: end (0,0,0) with IMPULS 20 overshoots to (20,0,0) over timeMove, then
+            // Example: end (0,0,0) with xImpuls 20 overshoots to (20,0,0) over timeMove, then
             // returns to end in 0.1 s.
             Vector3 impuls = end;
-            impuls.x += IMPULS;
+            impuls.x += xImpuls;
             impuls.y += yImpuls;
             StartCoroutine(CoroutineInitMove(start, impuls, timeMove, waitTime, xOffsetForWait));
             // Delayed by timeMove+waitTime so it starts as the first leg finishes.
